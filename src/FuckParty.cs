@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members.
+/// </summary>
+public class FuckParty : MonoBehaviour
+{
+
+
+
+}
