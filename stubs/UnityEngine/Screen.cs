@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.Screen: a 1280x720 display.
+namespace UnityEngine
+{
+	public struct Resolution
+	{
+		public int width, height, refreshRate;
+	}
+
+	public static class Screen
+	{
+		public static int width { get; private set; } = 1280;
+		public static int height { get; private set; } = 720;
+		public static bool fullScreen;
+		public static Resolution currentResolution { get { return new Resolution { width = 1280, height = 720, refreshRate = 60 }; } }
+		public static Resolution[] resolutions { get { return new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 } }; } }
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+			fullScreen = fullscreen;
+		}
+		internal static void Reset() { SetResolution(1280, 720, false); }
+	}
+}
