@@ -223,6 +223,7 @@ public class ControllerInfo
     public void Init(GamepadProfile profile, int playerIndex)
     {
         Name = profile.name;
+        Index = playerIndex;
         buttons = new List<ButtonMapping>(profile.inputButtonMappings);
         axes = new List<AxisMapping>(profile.inputAxisMappings);
 

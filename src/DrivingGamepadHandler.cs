@@ -87,6 +87,7 @@ public class DrivingGamepadHandler : MonoBehaviour, IGamepadInputListener {
 			tempVector.x = Mathf.Clamp(tempVector.x, -86f, 1300f);
 			// The road clamp runs after the step clamp, so it wins when the two ranges disagree.
 			tempVector.y = Mathf.Clamp(tempVector.y, -280f, 200f);
+			playerCar.MoveTarget = tempVector;
 		}
 	}
 

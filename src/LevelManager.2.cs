@@ -829,18 +829,17 @@ public class LevelManager : MonoBehaviour {
             GPS.Instance.StoreRoadMusicPosition();
         }
         
-		// Time is shifted back one hour before bucketing. Some upper bounds test Stats.Time itself
-		// instead of modifiedHour.
+		// Time is shifted back one hour before bucketing.
 		int modifiedHour = (Stats.Time - 1);
 		if(modifiedHour <= 2 || modifiedHour >= 22)
 		{
 			activityText.Text = "Activity: Deadly";
 		}
-		else if(modifiedHour >= 3 && modifiedHour <= 6 || modifiedHour >= 18 && Stats.Time <= 21)
+		else if(modifiedHour >= 3 && modifiedHour <= 6 || modifiedHour >= 18 && modifiedHour <= 21)
 		{
 			activityText.Text = "Activity: High";	
 		}
-		else if(modifiedHour >= 7 && modifiedHour <= 9 || modifiedHour >= 15 && Stats.Time <= 17)
+		else if(modifiedHour >= 7 && modifiedHour <= 9 || modifiedHour >= 15 && modifiedHour <= 17)
 		{
 			activityText.Text = "Activity: Medium";
 		}
@@ -1832,7 +1831,7 @@ public class LevelManager : MonoBehaviour {
 			{
 				int i = Random.Range(0, RadiationPools.Count);
 				NewObstacle = ((GameObject)Instantiate(RadiationPools[i], 
-		        				RandomAvailableSpace(ObstacleTypes[i].GetComponent<Obstacle>().GetBasicBoundingSize()), Quaternion.identity));
+		        				RandomAvailableSpace(RadiationPools[i].GetComponent<Obstacle>().GetBasicBoundingSize()), Quaternion.identity));
 				NewObstacle.transform.parent =  transform;
 				CollidableObjects.Add(NewObstacle.GetComponent<Obstacle>());
 			}

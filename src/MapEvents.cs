@@ -686,9 +686,7 @@ public class MapEvents : MonoBehaviour
 
         pe.message = pe.mapEvent.Text;
 
-        // These checks test the current Stats.Weather, not the newly picked condition. The upgrade
-        // message therefore only shows when the current weather already matches.
-        if (Stats.FrontCarPart != null && Stats.Weather == eWeather.Fog)
+        if (Stats.FrontCarPart != null && pe.mapEvent.WeatherCondition == eWeather.Fog)
         {
             if (Stats.FrontCarPart.name == "Fog Lights")
             {
@@ -696,7 +694,7 @@ public class MapEvents : MonoBehaviour
             }
         }
 
-        if (Stats.BottomCarPart != null && Stats.Weather == eWeather.Blizzard)
+        if (Stats.BottomCarPart != null && pe.mapEvent.WeatherCondition == eWeather.Blizzard)
         {
             if (Stats.BottomCarPart.name == "Snow Tires")
             {
@@ -704,7 +702,7 @@ public class MapEvents : MonoBehaviour
             }
         }
 
-        if (Stats.BottomCarPart != null && Stats.Weather == eWeather.Rain)
+        if (Stats.BottomCarPart != null && pe.mapEvent.WeatherCondition == eWeather.Rain)
         {
             if (Stats.BottomCarPart.name == "Rain Tires")
             {
@@ -712,7 +710,7 @@ public class MapEvents : MonoBehaviour
             }
         }
 
-        if (Stats.BottomCarPart != null && Stats.Weather == eWeather.Sand)
+        if (Stats.BottomCarPart != null && pe.mapEvent.WeatherCondition == eWeather.Sand)
         {
             if (Stats.BottomCarPart.name == "Offroad Tires")
             {
@@ -720,7 +718,7 @@ public class MapEvents : MonoBehaviour
             }
         }
 
-        if (Stats.TopCarPart != null && Stats.Weather == eWeather.Heat)
+        if (Stats.TopCarPart != null && pe.mapEvent.WeatherCondition == eWeather.Heat)
         {
             if (Stats.TopCarPart.name == "Tinted Windows")
             {

@@ -1033,7 +1033,7 @@ public class POIinfo : MonoBehaviour
 		t = new POI();
 		t.ID = "17a";
 		t.text = "You find a campground. There appears to be a number of supplies here. The campfire is still warm and there are signs that a few people have been living here for a while. They don't appear to be around right now.";
-		t.choice.Add("Loot the place");						t.choiceEvent.Add("Resource_Food_60_Resource_Ammo_40_Resource_Medkit_2_Resource_Money_50_Resource_Battey_1_GoTo_17b"); 
+		t.choice.Add("Loot the place");						t.choiceEvent.Add("Resource_Food_60_Resource_Ammo_40_Resource_Medkit_2_Resource_Money_50_Resource_Battery_1_GoTo_17b"); 
 		t.choice.Add("Take half their supplies");			t.choiceEvent.Add("Resource_Food_30_Resource_Ammo_20_Resource_Medkit_1_Resource_Money_25_GoTo_17c"); 
 		t.choice.Add("Leave");								t.choiceEvent.Add("GoTo_17d"); 
 		POIList.Add(t);
@@ -1111,7 +1111,7 @@ public class POIinfo : MonoBehaviour
 		t = new POI();
 		t.ID = "18h";
 		t.text = "You shamefully return the car upgrade to her.\n\n\"Think nothing of it. We all have our moments of weakness. At least you did the right thing in the end. My offer still stands. Want me to patch up your car?\"";
-		t.choice.Add("Give her a scrap to fix the " + CarTypeInfo.Name);	t.choiceEvent.Add("Spend_Scrap_-1_Car_Health_100_GoTo18d");
+		t.choice.Add("Give her a scrap to fix the " + CarTypeInfo.Name);	t.choiceEvent.Add("Spend_Scrap_-1_Car_Health_100_GoTo_18d");
 		t.choice.Add("Politely decline");					t.choiceEvent.Add("GoTo_18e");
 		POIList.Add(t);
 		

@@ -828,7 +828,7 @@ public class Player1FishingController : FishingController
 	{
 		// Picks one of the 21 species that the display case loop also walks. The species is chosen
 		// even when the catch later turns into junk.
-		eFishType type = (eFishType)(int)UnityEngine.Random.Range(0f, 21f);
+		eFishType type = (eFishType)UnityEngine.Random.Range(0, 21);
 		// The prefab is chosen by species size, so fishPrefabs needs one entry for every size
 		// FishInfo can return.
 		GameObject go = (GameObject)Instantiate(fishPrefabs[FishInfo.GetFish(type).size]);
@@ -846,7 +846,7 @@ public class Player1FishingController : FishingController
 				case 2:
 					go.GetComponent<Fish>().SetGarbage(Fish.eGarbage.Boot);
 					break;
-				case 4:
+				case 3:
 					go.GetComponent<Fish>().SetGarbage(Fish.eGarbage.Scrap1);
 					break;
 				}

@@ -11,7 +11,7 @@ public class PlayerCar : PlayerObject
     public int EndBossyTop;
     public int EndBossyBottom;
 
-    void ObDestroy()
+    void OnDestroy()
     {
         moveButton = null;
     }

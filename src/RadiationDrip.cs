@@ -24,7 +24,7 @@ public class RadiationDrip : MonoBehaviour {
 		}
 	}
 
-	void OnBecomeInvisible () {
+	void OnBecameInvisible () {
 		if (bVisible) {
 			Destroy(gameObject);
 		} else {

@@ -2885,7 +2885,7 @@ public class Stats : MonoBehaviour
         }
         // The int Random.Range excludes 10, so the Radio heals 20 on about 1 tick in 10, and only
         // if a healthy member can be found.
-        if ( MiscCarPart != null && MiscCarPart.name == "Radio" && UnityEngine.Random.Range(0,10) == 1 )
+        if ( MiscCarPart != null && MiscCarPart.name == "Radio " && UnityEngine.Random.Range(0,10) == 1 )
         {
             PartyMember p = RandomHealthyPartyMember();
             if ( p != null )

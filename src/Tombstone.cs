@@ -23,6 +23,7 @@ public class Tombstone : MonoBehaviour
     /// fights or leaves.
     /// </summary>
     bool bZombie = false;
+    bool bMyGrave = false;
     /// <summary>
     /// 0 means the grave has not been clicked yet, 1 means the outcome has been shown.
     /// </summary>
@@ -50,7 +51,8 @@ public class Tombstone : MonoBehaviour
     {
         // A saved grave appears once the run passes the distance it was saved at. Distance 0 means
         // no grave is saved. Normal and endless modes keep separate graves.
-        if (!Stats.Endless && Stats.MyGraveDistance <= Stats.Distance && Stats.MyGraveDistance != 0)
+        bMyGrave = !Stats.Endless && Stats.MyGraveDistance <= Stats.Distance && Stats.MyGraveDistance != 0;
+        if (bMyGrave)
         {
             // "&n&" is the stored line-break marker.
             tombstoneText.Text = Stats.MyGrave.Replace("&n&", "\n");
@@ -95,8 +97,8 @@ public class Tombstone : MonoBehaviour
 
     public void Click()
     {
-        // Uses the same test as Start, so the click follows the branch that chose the text.
-        if (!Stats.Endless && Stats.MyGraveDistance <= Stats.Distance && Stats.MyGraveDistance != 0)
+        // Follows the branch that Start chose the text by, even after the first click clears the grave.
+        if (bMyGrave)
         {
             if (state == 0)
             {
