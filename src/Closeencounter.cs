@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Base for the two-player shooting minigames: player 1 aims by touch drag or stick, player 2 by

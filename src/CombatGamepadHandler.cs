@@ -216,7 +216,7 @@ public class CombatGamepadHandler : MonoBehaviour, IGamepadInputListener
 		// Movement starts from the current target, and each axis event adds its own offset to it.
 		Vector3 triggerVector3Movement = player.MoveTarget;
 
-		if( player.controlMode == Player.ControlModes.Grid )
+		if( player.controlMode == Player.ControlMode.Control_Full )
 		{
 
 			switch(axis)

@@ -115,7 +115,7 @@ public class CoreStuff : MonoBehaviour
     /// </summary>
     IEnumerator StartupSequence()
     {
-        yield return StartCoroutine(Platform.Init());
+        yield return StartCoroutine(Platform.Init(null));
         
         yield return StartCoroutine(Platform.Load(OnPlatformLoadSuccess, OnPlatformLoadFailure));
         

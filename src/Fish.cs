@@ -26,7 +26,7 @@ public class Fish : MonoBehaviour
 
     public eState state = eState.Neutral;
 
-    public eFishType fishType = eFishType.Crappie;
+    public eFishType fishType = eFishType.Bass;
 
     public eGarbage garbageType = eGarbage.None;
 

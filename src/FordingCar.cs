@@ -19,7 +19,7 @@ public class FordingCar : MonoBehaviour
         {
             if (Stats.players[i] != null)
             {
-                if(Stats.players[i].condition == eCondition.Good || Stats.players[i].condition == eCondition.Sick)
+                if(Stats.players[i].condition == eCondition.Healthy || Stats.players[i].condition == eCondition.Sick)
                 {
                     guys++;
                 }

@@ -587,7 +587,7 @@ public class GPS : MonoBehaviour
 		{
 			// Only these event kinds change stats here; Tombstone, POI and Combat prompts are
 			// shown later in the Message state.
-			if(_pendingEvent.mapEvent.EventKind == eEvent.Time || 
+			if(_pendingEvent.mapEvent.EventKind == eEvent.Resource || 
 				_pendingEvent.mapEvent.EventKind == eEvent.Sickness || 
 				_pendingEvent.mapEvent.EventKind == eEvent.Weather ||
                _pendingEvent.mapEvent.EventKind == eEvent.Combat)

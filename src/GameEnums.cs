@@ -198,6 +198,11 @@ public enum eTimeChange
 	Rest,
 	City,
 	Trade,
+	/// <summary>
+	/// Hours spent fishing in a city; TimePopup ticks health for them as a city stay, the way
+	/// RestPanel does for resting in a city.
+	/// </summary>
+	Fish,
 }
 
 public enum eWeather
@@ -318,6 +323,10 @@ public enum eLandmark
 	CountryClub,
 	RiverCamp,
 	Redwoods,
+	/// <summary>
+	/// Not on any route: Landmark.DestinationMiles answers -Stats.Distance for it.
+	/// </summary>
+	Lake_Solitude,
 }
 
 public enum eFishType

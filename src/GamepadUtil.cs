@@ -123,7 +123,11 @@ public class GamepadUtil {
 		DpadHorizontal,
 		DpadVertical,
 		ShoulderAnalogTriggerLeft,
-		ShoulderAnalogTriggerRight
+		ShoulderAnalogTriggerRight,
+		/// <summary>
+		/// No axis: a cheat-code step that waits on a button.
+		/// </summary>
+		None
 	};
 
 	/*!
@@ -150,7 +154,11 @@ public class GamepadUtil {
 		RightThumbstickAsButton,
 		Start,
 		Select,
-		DpadPressedAsButton
+		DpadPressedAsButton,
+		/// <summary>
+		/// No button: a cheat-code step that waits on an axis.
+		/// </summary>
+		None
 	};
 
 	/**

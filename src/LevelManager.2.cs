@@ -251,7 +251,7 @@ public class LevelManager : MonoBehaviour {
 	/// </summary>
 	public static void AddItem(Pickup.ItemType Type, int Quantity)
 	{
-		if(Type == Pickup.ItemType.Item_Supply)
+		if(Type == Pickup.ItemType.Item_Food)
 		{
 			_Inst.scavenged.scavengedFood += Quantity;
 		}

@@ -59,7 +59,7 @@ public class NameEntryEndless : MonoBehaviour {
 	
 	void OnFirstNameEntered(IKeyFocusable focusable){
 		UITextField textField = focusable as UITextField;
-		string nameEntered = textField.text;
+		string nameEntered = textField.Text;
 		UIManager.instance.FocusObject = null;
 		if(IsNameValid(nameEntered)){
 			// Clear the whole party before creating the leader so stale members from an earlier

@@ -288,7 +288,7 @@ public class OctoManager : MonoBehaviour {
     public void Thrust() {
         List<TentacleRoad> availableTents = new List<TentacleRoad>();
         foreach(TentacleRoad tent in roadTentacles) {
-            if(tent.state == TentacleRoad.eState.Invalid) {
+            if(tent.state == TentacleRoad.eState.none) {
                 availableTents.Add(tent);
             }
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Security;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class PauseMenu : MonoBehaviour
 {

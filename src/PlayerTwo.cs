@@ -132,7 +132,7 @@ public class PlayerTwo : Player
 		{
 			GetComponent<PackedSprite>().DoAnim("Crouch");
 		}
-		if (controlMode == ControlMode.Control_Normal)
+		if (controlMode == ControlMode.Control_Full)
 		{
 			UpdateBaseAnimation();
 		}

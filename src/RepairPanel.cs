@@ -242,7 +242,7 @@ public class RepairPanel : MonoBehaviour
 					wrenches[i].transform.Translate(Vector3.right * speed * Time.deltaTime);
 					TouchPhaseEnum phase;
 		            TouchManager.GetTouchPhase(0, out phase);
-					if (phase == TouchPhaseEnum.Press || ControllerProfiles.getInstance().GetAnyButtonDown(0) || ControllerProfiles.getInstance().GetAnyButtonDown(1))
+					if (phase == TouchPhaseEnum.BEGAN || ControllerProfiles.getInstance().GetAnyButtonDown(0) || ControllerProfiles.getInstance().GetAnyButtonDown(1))
 					{
 						// The 14-unit window only picks the sound; grading uses its own bands
 						// below.

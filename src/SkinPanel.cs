@@ -135,37 +135,37 @@ public class SkinPanel : MonoBehaviour
 
     public void Character1()
     {
-        Character(0, (int)eSkin.Default);
+        Character(0, (int)eSkin.WhiteMale);
     }
 
     public void Character2()
     {
-        Character(1, (int)eSkin.StMarrk);
+        Character(1, (int)eSkin.BlackMale);
     }
 
     public void Character3()
     {
-        Character(2, (int)eSkin.Postal);
+        Character(2, (int)eSkin.WhiteFemale);
     }
 
     public void Character4()
     {
-        Character(3, (int)eSkin.Military);
+        Character(3, (int)eSkin.BlackFemale);
     }
 
     public void Character5()
     {
-        Character(4, (int)eSkin.Prisoner);
+        Character(4, (int)eSkin.NotClements);
     }
 
     public void Character6()
     {
-        Character(5, (int)eSkin.Astronaut);
+        Character(5, (int)eSkin.RoadWarrior);
     }
 
     public void Character7()
     {
-        Character(6, (int)eSkin.Sport);
+        Character(6, (int)eSkin.TheKing);
     }
 
     public void Character8()
@@ -175,12 +175,12 @@ public class SkinPanel : MonoBehaviour
 
     public void Character9()
     {
-        Character(8, (int)eSkin.Spiffo);
+        Character(8, (int)eSkin.TheSurvivor);
     }
 
     public void Character10()
     {
-        Character(9, (int)eSkin.Gimbi);
+        Character(9, (int)eSkin.TheStranger);
     }
 
     /// <summary>

@@ -296,7 +296,7 @@ public class SkullInfo : UnityEngine.MonoBehaviour
                 activeString += "0";
         }
 
-        Stats.SerializeString( "SkullInfo", ref activeString );
+        Stats.SerializeString( "SkullInfo", ref activeString, true );
 
 		if ( flush )
 		    SaveSystem.Flush();

@@ -3471,7 +3471,7 @@ public class Stats : MonoBehaviour
 	
 	public static void AwardPurchase(IAPManager.EProductNames Product)
     {
-		if(Product == IAPManager.EProductNames.IAP_EndlessExpansion)
+		if(Product == IAPManager.EProductNames.IAP_Endless)
 		{
             bOwnsEndlessExpansion = true;
             SaveOwnsEndlessExpansion();

@@ -112,7 +112,8 @@ public class TimePopup : MonoBehaviour {
         Stack<string> tempStack = new Stack<string>();
         string temp = null;
 
-        tempStack = Stats.IncrementHealth(timeChange);
+        // Fishing in a city (Fish) heals as a city stay, like resting there in RestPanel.
+        tempStack = Stats.IncrementHealth(timeChange == eTimeChange.Fish ? eTimeChange.City : timeChange);
         // The results from IncrementHealth are pushed in order onto a stack, so they display in
         // reverse of how Stats returned them.
         foreach (string s in tempStack)

@@ -88,7 +88,7 @@ public class ZombieCloseEncounter : CloseEncounter
 	public override void HitTarget()
 	{
 		Debug.Log("HIT!");
-		if(hitArea == CloseEncounterHitBox.eHitArea.m_Head && !bBit)
+		if(hitArea == CloseEncounterHitBox.eHitArea.Head && !bBit)
 		{
 			targetSprite.PlayAnim(0);
 			AudioManager.Instance.PlaySoundEffect(killSound);
