@@ -38,6 +38,9 @@ namespace UnityEngine.StandIn
 			return go;
 		}
 
+		/// <summary>Names the level the program starts in: index 0.</summary>
+		public static void StartLevel(string name) { Application.SetLevel(name); }
+
 		public static void Step()
 		{
 			Time.BeginFrame();
@@ -323,14 +326,39 @@ namespace UnityEngine.StandIn
 			return go;
 		}
 
+		/// <summary>As Unity's serializer leaves a new script: serialized strings, arrays, lists and serializable classes are empty, never null.</summary>
+		internal static void FillSerialized(object target, int depth)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f) || f.GetValue(target) != null) continue;
+					Type type = f.FieldType;
+					if (type == typeof(string)) f.SetValue(target, "");
+					else if (type.IsArray) f.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+					else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(type));
+					else if (depth < 7 && type.IsClass && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+						&& type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(type);
+						FillSerialized(value, depth + 1);
+						f.SetValue(target, value);
+					}
+				}
+		}
+
+		private static bool IsSerialized(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly;
+		}
+
 		private static void CopyFields(object from, object to, Dictionary<Object, Object> map, int depth)
 		{
 			for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t == typeof(Behaviour)) && !f.IsDefined(typeof(NonSerializedAttribute), false);
 					object value;
-					if (serialized && TryCopy(f.GetValue(from), f.FieldType, map, depth, out value)) f.SetValue(to, value);
+					if ((IsSerialized(f) || t == typeof(Behaviour)) && TryCopy(f.GetValue(from), f.FieldType, map, depth, out value)) f.SetValue(to, value);
 				}
 		}
 

@@ -55,6 +55,7 @@ namespace UnityEngine
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			if (c is MonoBehaviour) Engine.FillSerialized(c, 0);
 			components.Add(c);
 			if (activeInHierarchy) Engine.Awaken(c);
 			return c;
