@@ -35,5 +35,37 @@ namespace Game.Tests
 		{
 			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
 		}
+
+		/// <summary>A component on its own object with its object fields wired (see Wire) before its Awake runs.</summary>
+		protected static T SpawnWired<T>(string name = null) where T : Component
+		{
+			var go = new GameObject(name ?? typeof(T).Name);
+			go.SetActive(false);
+			T component = Wire(go.AddComponent<T>());
+			go.SetActive(true);
+			return component;
+		}
+
+		/// <summary>Gives a component's null serialized object fields new objects of their type, under its own object, as its scene wired them.</summary>
+		protected static T Wire<T>(T component) where T : Component
+		{
+			for (Type t = component.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(component) as UnityEngine.Object) continue;
+					Type type = f.FieldType;
+					object value = null;
+					if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+					{
+						var child = new GameObject(f.Name);
+						child.transform.parent = component.transform;
+						value = type == typeof(GameObject) ? (object)child : child.GetComponent(type) ?? child.AddComponent(type);
+					}
+					else if (typeof(UnityEngine.Object).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+						value = Activator.CreateInstance(type);
+					if (value != null) f.SetValue(component, value);
+				}
+			return component;
+		}
 	}
 }
