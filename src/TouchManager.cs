@@ -79,15 +79,10 @@ public static class TouchManager
 	/// </summary>
 	public static bool GetTouchPhase( int index, out TouchPhaseEnum phase )
 	{
-		ProcessTouches();
-		if ( index == 0 && bMouseTouching )
-		{
-			phase = mouseTouch.phase;
-			return true;
-		}
-
-		phase = TouchPhaseEnum.CANCELED;
-		return false;
+		TouchItem touch;
+		bool found = GetTouch( index, out touch );
+		phase = touch.phase;
+		return found;
 	}
 
 	/// <summary>
@@ -95,15 +90,10 @@ public static class TouchManager
 	/// </summary>
 	public static bool GetTouchPos( int index, out Vector2 position )
 	{
-		ProcessTouches();
-		if ( index == 0 && bMouseTouching )
-		{
-			position = mouseTouch.position;
-			return true;
-		}
-
-		position = Vector2.zero;
-		return false;
+		TouchItem touch;
+		bool found = GetTouch( index, out touch );
+		position = touch.position;
+		return found;
 	}
 
 	/// <summary>
@@ -111,14 +101,17 @@ public static class TouchManager
 	/// </summary>
 	public static bool GetTouchDeltaPos( int index, out Vector2 delta )
 	{
-		ProcessTouches();
-		if ( index == 0 && bMouseTouching )
-		{
-			delta = mouseTouch.deltaPosition;
-			return true;
-		}
+		TouchItem touch;
+		bool found = GetTouch( index, out touch );
+		delta = touch.deltaPosition;
+		return found;
+	}
 
-		delta = Vector2.zero;
-		return false;
+	static bool GetTouch( int index, out TouchItem touch )
+	{
+		ProcessTouches();
+		bool found = index == 0 && bMouseTouching;
+		touch = found ? mouseTouch : new TouchItem { phase = TouchPhaseEnum.CANCELED };
+		return found;
 	}
 }
