@@ -1213,7 +1213,6 @@ public class MapEvents : MonoBehaviour
     public string ApplyWeatherEvent(PendingEvent pe)
     {
         Stats.ChangeWeather(pe.mapEvent.WeatherCondition, pe.mapEvent.Length);
-        pe.message = pe.mapEvent.Text;
         return pe.message;
     }
 

@@ -150,15 +150,17 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 	}
 
 	/// <summary>
-	/// The delegate is cleared after one use, so each ShowKeyboard call gets at most one
-	/// completion. Dismissals that arrive with no pending delegate are dropped.
+	/// The delegate is cleared before its one use, so each ShowKeyboard call gets at most one
+	/// completion, and a keyboard opened by that completion keeps its own. Dismissals that arrive
+	/// with no pending delegate are dropped.
 	/// </summary>
 	void KeyboardComplete(GamepadTextInputDismissed_t pCallback)
 	{
 		if (_gamepadTextDismissed != null)
 		{
-			_gamepadTextDismissed(pCallback);
+			var dismissed = _gamepadTextDismissed;
 			_gamepadTextDismissed = null;
+			dismissed(pCallback);
 		}
 	}
 
@@ -704,6 +706,8 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 			// receives it alongside the page of entries.
 			int entryCount = SteamUserStats.GetLeaderboardEntryCount(SteamLeaderboardID);
 
+			// Entries held back for a name arrive after those already known, so rank order is restored here.
+			platformList.Sort((a, b) => a.Rank.CompareTo(b.Rank));
 			OnSuccess(platformList, entryCount);
 		}
 		else
@@ -853,11 +857,10 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 			{
 				bool value = false;
 
-				// This branch only checks whether the query succeeded. It passes 1 whether the
-				// achievement is actually unlocked or not.
+				// The query succeeds whether or not the achievement is unlocked; value tells which.
 				if (SteamUserStats.GetAchievement(SearchedAchievement, out value))
 				{
-					CoreStuff.Instance.UpdateAchievementWithNetDataPercent(SearchedAchievement, 1f);
+					CoreStuff.Instance.UpdateAchievementWithNetDataPercent(SearchedAchievement, value ? 1f : 0f);
 				}
 				else
 				{

@@ -283,7 +283,7 @@ namespace WelmeRa
 					finalStringParts.Add( "0" );
 			}
 			
-			return string.Join( ";", finalStringParts.ToArray() );
+			return string.Join( ";", finalStringParts.ToArray() ) + ";";
 		}
 		
 		

@@ -1,4 +1,4 @@
-// Stand-in for the 2D sprite/GUI asset's UITextField and IKeyFocusable: a text field that keeps its text, takes the UIManager focus when tapped and calls its focus and commit delegates.
+// Stand-in for the 2D sprite/GUI asset's UITextField and IKeyFocusable: a text field that keeps its text, takes the UIManager focus when tapped and calls its focus delegates, and on commit its methodToInvoke and commit delegates.
 using System.Collections.Generic;
 
 public interface IKeyFocusable
@@ -25,6 +25,7 @@ public class UITextField : AutoSpriteControlBase, IKeyFocusable
 
 	public void Commit()
 	{
+		InvokeMethod();
 		foreach (EZKeyboardCommitDelegate del in commitDelegates.ToArray()) del(this);
 	}
 

@@ -180,10 +180,11 @@ namespace Steamworks
 			return true;
 		}
 
+		// As Steam: true when the query succeeds (every named achievement exists), whether or not it is achieved.
 		public static bool GetAchievement(string pchName, out bool pbAchieved)
 		{
 			pbAchieved = pchName != null && achievements.Contains(pchName);
-			return pbAchieved;
+			return !string.IsNullOrEmpty(pchName);
 		}
 
 		public static bool SetAchievement(string pchName)

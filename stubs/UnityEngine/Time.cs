@@ -24,11 +24,12 @@ namespace UnityEngine
 			time += deltaTime;
 		}
 		internal static void LevelLoaded() { levelLoadTime = time; }
+		// The clocks and the frame count run on across a reset, as they do for the life of a player's process.
 		internal static void Reset()
 		{
 			timeScale = 1f;
-			deltaTime = unscaledDeltaTime = time = unscaledTime = levelLoadTime = 0f;
-			frameCount = 0;
+			deltaTime = unscaledDeltaTime = 0f;
+			levelLoadTime = time;
 		}
 	}
 }

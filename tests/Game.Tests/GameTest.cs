@@ -11,8 +11,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Each test starts from an empty engine and an empty data folder. The folder is one per test run, since the
-	/// game keeps its save file names in static fields from the first use on.
+	/// Each test starts from an empty engine, an empty data folder and no save data in memory, as a new process
+	/// would. The folder is one per test run, since the game keeps its save file names in static fields.
 	/// </summary>
 	public abstract class GameTest : IDisposable
 	{
@@ -24,6 +24,7 @@ namespace Game.Tests
 			SteamAPI.StandInReset();
 			if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
 			Application.persistentDataPath = DataPath;
+			WelmeRa.SaveSystem.WipeSaveData();
 		}
 
 		public void Dispose()
