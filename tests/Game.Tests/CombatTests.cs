@@ -288,10 +288,7 @@ namespace Game.Tests
 		/// <summary>The program's own start, owned, up to the title; then a party of five and the objects every scene of a run holds.</summary>
 		private static void StartGame()
 		{
-			SteamApps.StandInOwned = true;
-			Program.LoadFirstScene();
-			for (int i = 0; i < 600 && !(CoreStuff.Instance.GameReady && Application.loadedLevelName == "Title"); i++) Engine.Step();
-			Assert.Equal("Title", Application.loadedLevelName);
+			StartOwned();
 			Random.InitState(7);
 			Stats.checkInitPlayers();
 			foreach (PartyMember p in Stats.players) { p.health = 100; p.condition = eCondition.Healthy; p.radiation = 0; p.infected = false; }
@@ -314,24 +311,14 @@ namespace Game.Tests
 			Market.JobResource = eResource.Random;
 			GameManager.gunType = eGunType.Rifle;
 
-			var core = new GameObject("Core");
-			core.SetActive(false);
-			GameManager manager = core.AddComponent<GameManager>();
-			manager.transitionPrefab = Engine.Prefab("Transition");
-			manager.transitionPrefab.AddComponent<Transition>().bar = Engine.Prefab("Bar");
-			manager.transitionPrefab.GetComponent<Transition>().bar.AddComponent<SimpleSprite>();
-			manager.timePopupPrefab = Engine.Prefab("TimePopup");
-			TimePopup popup = manager.timePopupPrefab.AddComponent<TimePopup>();
-			popup.timePassesText = Child<SpriteText>(manager.timePopupPrefab, "timePassesText");
-			popup.timeText = Child<SpriteText>(manager.timePopupPrefab, "timeText");
-			popup.foodText = Child<SpriteText>(manager.timePopupPrefab, "foodText");
-			popup.healthBars = Child<HealthBars>(manager.timePopupPrefab, "healthBars");
-			Wire(manager);
-			manager._mainCamera.orthographicSize = Screen.height / 2f;
-			core.AddComponent<CombatTraining>().List = new[] { "Body Armor", "Money Scavenger", "Medkit Scavenger", "Faster Reload", "Faster Movement", "Action Hero", "Faster Bullets", "Carry Capacity+" }
-				.Select(n => new CombatTech { name = n }).ToArray();
-			core.AddComponent<EndlessModifiers>().List = new[] { "All Fat Zombies", "Slow Zombies", "Deep Sleeper" }.Select(n => new Modifier { name = n }).ToArray();
-			core.SetActive(true);
+			GameObject timePopup = Engine.Prefab("TimePopup");
+			TimePopup popup = timePopup.AddComponent<TimePopup>();
+			popup.timePassesText = Child<SpriteText>(timePopup, "timePassesText");
+			popup.timeText = Child<SpriteText>(timePopup, "timeText");
+			popup.foodText = Child<SpriteText>(timePopup, "foodText");
+			popup.healthBars = Child<HealthBars>(timePopup, "healthBars");
+			RunObjects(new[] { "Body Armor", "Money Scavenger", "Medkit Scavenger", "Faster Reload", "Faster Movement", "Action Hero", "Faster Bullets", "Carry Capacity+" },
+				new[] { "All Fat Zombies", "Slow Zombies", "Deep Sleeper" }, timePopup);
 		}
 
 		/// <summary>The combat scene: the level with its player and HUD, the bullet pool and the (hidden) finish screen; the template as Stats.LaunchCombat leaves it.</summary>

@@ -57,7 +57,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheGamepadCursorStepsToTheNextButtonClicksItAndLandsOnTheNewPanel()
 		{
-			StartGame();
+			StartOwned();
 			Manager();
 			GameManager.b3DMode = false;
 			GlobalGamepadHandler handler = SpawnWired<GlobalGamepadHandler>();
@@ -83,7 +83,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheGamepadDragsTheMusicSliderDownAndTheBackButtonSavesTheVolume()
 		{
-			StartGame();
+			StartOwned();
 			GameManager manager = Manager();
 			GameManager.b3DMode = false;
 			GlobalGamepadHandler handler = SpawnWired<GlobalGamepadHandler>();
@@ -116,7 +116,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartPausesTheLevelAndTheMusicAndThePauseMenusBackResumesThem()
 		{
-			StartGame();
+			StartOwned();
 			GameManager manager = Manager();
 			GameManager.GameTimeScale = 1f;
 			AudioManager.Instance.PlayMusicImmediate(new AudioClip());
@@ -148,7 +148,7 @@ namespace Game.Tests
 		[Fact]
 		public void ALevelButtonFadesTheMusicOutAndLoadsItsLevelBehindTheTransition()
 		{
-			StartGame();
+			StartOwned();
 			Manager();
 			GameManager.GameTimeScale = 1f;
 			AudioManager.Instance.SetVolume(1f, 1f, 1f);
@@ -262,7 +262,7 @@ namespace Game.Tests
 		[Fact]
 		public void EachLevelsMusicFadesTheLastTrackOutWhileTheSameTrackPlaysOn()
 		{
-			StartGame();
+			StartOwned();
 			Stats.bTutorial = false;
 			AudioManager.Instance.SetVolume(1f, 1f, 1f);
 			AudioSource music = AudioManager.Instance.music;
@@ -291,7 +291,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheLeaderTypedInTheSteamKeyboardStartsANewPartyAndABlankNameIsRefused()
 		{
-			StartGame();
+			StartOwned();
 			Stats.CreatePlayerAtIndex("Old Friend", 1);
 			GameObject leaderPanel = StoryPanel("Leader"), partyPanel = StoryPanel("Party");
 			NameEntryPlayer leader = leaderPanel.AddComponent<NameEntryPlayer>();
@@ -314,7 +314,7 @@ namespace Game.Tests
 		[Fact]
 		public void FourCompanionsTypedInTheSteamKeyboardShowYesAndYesNamesTheParty()
 		{
-			StartGame();
+			StartOwned();
 			Stats.CreatePlayerAtIndex("Ann", 0);
 			ControllerProfiles.getInstance();
 			Tap(KeyCode.DownArrow);
@@ -344,7 +344,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheTypedLeaderAndFourRandomCompanionsAreConfirmedWithYes()
 		{
-			StartGame();
+			StartOwned();
 			Stats.players = new PartyMember[5];
 			GameObject leaderPanel = StoryPanel("Leader"), companionPanel = StoryPanel("Companions"), nextPanel = StoryPanel("Difficulty");
 			BetterPanelManager story = Story(leaderPanel, companionPanel, nextPanel);
@@ -375,28 +375,15 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
-		/// <summary>The program's own start, owned, up to the title.</summary>
-		private static void StartGame()
-		{
-			SteamApps.StandInOwned = true;
-			Program.LoadFirstScene();
-			for (int i = 0; i < 600 && !(CoreStuff.Instance.GameReady && Application.loadedLevelName == "Title"); i++) Engine.Step();
-			Assert.Equal("Title", Application.loadedLevelName);
-		}
 
-		/// <summary>The scene's GameManager, its camera the main one, with a screen transition to load levels through.</summary>
+		/// <summary>The run's managers, the GameManager's camera the main one.</summary>
 		private static GameManager Manager()
 		{
-			var go = new GameObject("GameManager");
-			go.SetActive(false);
-			GameManager manager = go.AddComponent<GameManager>();
-			manager.transitionPrefab = Engine.Prefab("Transition");
-			manager.transitionPrefab.AddComponent<Transition>().bar = Engine.Prefab("Bar");
-			manager.transitionPrefab.GetComponent<Transition>().bar.AddComponent<SimpleSprite>();
-			Wire(manager)._mainCamera.tag = "MainCamera";
-			go.SetActive(true);
+			GameManager manager = RunObjects(new string[0], new string[0]);
+			manager._mainCamera.tag = "MainCamera";
 			return manager;
 		}
+
 
 		/// <summary>A menu panel entry with its button, and its tab if it has one.</summary>
 		private static QuavivoPanel Entry(string name, bool tabbed)

@@ -409,25 +409,14 @@ namespace Game.Tests
 		/// <summary>The start-up as the program runs it, owned, from an empty save table as a new process has, up to the title; then what a run's scenes hold: the game manager and the persistent managers, and a party of five on the road.</summary>
 		private static void StartRun()
 		{
-			SteamApps.StandInOwned = true;
 			SaveSystem.WipeSaveData();
-			Program.LoadFirstScene();
-			for (int i = 0; i < 600 && Application.loadedLevelName != "Title"; i++) Engine.Step();
-
-			var managers = new GameObject("GameManager");
-			managers.SetActive(false);
-			GameManager gameManager = managers.AddComponent<GameManager>();
-			GameObject transition = Engine.Prefab("Transition");
-			GameObject bar = Engine.Prefab("Bar");
-			bar.AddComponent<SimpleSprite>();
-			transition.AddComponent<Transition>().bar = bar;
-			gameManager.transitionPrefab = transition;
-			Wire(gameManager)._mainCamera.orthographicSize = Screen.height / 2f;
-			managers.AddComponent<CarUpgrades>().List = new[] { new CarUp { slot = eCarSlot.Top, name = "Chainsaw Windows" }, new CarUp { slot = eCarSlot.Back, name = "Ninja Muffler" } };
-			managers.AddComponent<Stats>();
-			managers.AddComponent<EndlessModifiers>().List = new Modifier[0];
-			managers.AddComponent<CombatTraining>().List = new[] { new CombatTech { name = "Faster Reload" }, new CombatTech { name = "Faster Bullets" } };
-			managers.SetActive(true);
+			StartOwned();
+			RunObjects(new[] { "Faster Reload", "Faster Bullets" }, new string[0]);
+			var parts = new GameObject("CarUpgrades");
+			parts.SetActive(false);
+			parts.AddComponent<CarUpgrades>().List = new[] { new CarUp { slot = eCarSlot.Top, name = "Chainsaw Windows" }, new CarUp { slot = eCarSlot.Back, name = "Ninja Muffler" } };
+			parts.SetActive(true);
+			Object.DontDestroyOnLoad(parts);
 
 			GameManager.StartOver();
 			GameManager.convGoTo = string.Empty;

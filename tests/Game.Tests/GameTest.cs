@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Steamworks;
 using UnityEngine;
@@ -35,6 +36,37 @@ namespace Game.Tests
 		protected static T Spawn<T>(string name = null) where T : Component
 		{
 			return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+		}
+
+		/// <summary>The program's own start, with the licence owned as the test sets it, up to the title.</summary>
+		protected static void StartOwned()
+		{
+			SteamApps.StandInOwned = true;
+			Program.LoadFirstScene();
+			for (int i = 0; i < 600 && !(CoreStuff.Instance.GameReady && Application.loadedLevelName == "Title"); i++) Engine.Step();
+			Assert.Equal("Title", Application.loadedLevelName);
+		}
+
+		/// <summary>
+		/// The persistent objects a run's scenes hold beside the first scene's: the GameManager with its transition prefab,
+		/// Stats, and the combat techs and endless modifiers named; and the time-passes popup prefab, where a job shows it.
+		/// </summary>
+		protected static GameManager RunObjects(string[] techs, string[] modifiers, GameObject timePopupPrefab = null)
+		{
+			var managers = new GameObject("GameManager");
+			managers.SetActive(false);
+			GameManager manager = managers.AddComponent<GameManager>();
+			manager.timePopupPrefab = timePopupPrefab;
+			manager.transitionPrefab = Engine.Prefab("Transition");
+			GameObject bar = Engine.Prefab("Bar");
+			bar.AddComponent<SimpleSprite>();
+			manager.transitionPrefab.AddComponent<Transition>().bar = bar;
+			Wire(manager)._mainCamera.orthographicSize = Screen.height / 2f;
+			managers.AddComponent<Stats>();
+			managers.AddComponent<CombatTraining>().List = techs.Select(n => new CombatTech { name = n }).ToArray();
+			managers.AddComponent<EndlessModifiers>().List = modifiers.Select(n => new Modifier { name = n }).ToArray();
+			managers.SetActive(true);
+			return manager;
 		}
 
 		/// <summary>A component on its own object with its object fields wired (see Wire) before its Awake runs.</summary>

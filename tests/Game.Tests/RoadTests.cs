@@ -242,31 +242,17 @@ namespace Game.Tests
 			Assert.Equal(activity, levelManager.activityText.Text);
 		}
 
-		/// <summary>The start-up to the title as the program runs it from a fresh install (the save system keeps its table in memory), then GameManager (with the given time popup) and the Road level with its persistent lists and a fresh five-member party.</summary>
+		/// <summary>The start-up to the title as the program runs it, then the run's managers (with the given time popup) and the Road level with a fresh five-member party.</summary>
 		private static void StartGame(GameObject timePopupPrefab = null)
 		{
-			WelmeRa.SaveSystem.WipeSaveData();
-			SteamApps.StandInOwned = true;
-			Program.LoadFirstScene();
-			for (int i = 0; i < 600 && Application.loadedLevelName != "Title"; i++) Engine.Step();
-
-			var gmObject = new GameObject("GameManager");
-			gmObject.SetActive(false);
-			GameManager gm = gmObject.AddComponent<GameManager>();
-			gm.timePopupPrefab = timePopupPrefab;
-			gm.transitionPrefab = Engine.Prefab("Transition");
-			gm.transitionPrefab.AddComponent<Transition>().bar = Engine.Prefab("Bar");
-			gm.transitionPrefab.GetComponent<Transition>().bar.AddComponent<SimpleSprite>();
-			Wire(gm)._pauseMenu.SetActive(false);
-			gmObject.SetActive(true);
+			StartOwned();
+			RunObjects(new string[0], new[] { "Deep Sleeper" }, timePopupPrefab)._pauseMenu.SetActive(false);
 			GameManager.GameTimeScale = 1;
 			GameManager.StartOver();
 			GameManager.tempCarUpgrade = null;
 			GameManager.Paused = false;
 			Application.LoadLevel("Road");
 			Engine.Step();
-			Spawn<CombatTraining>();
-			Spawn<EndlessModifiers>().List = new[] { new Modifier { name = "Deep Sleeper" } };
 
 			Stats.bTutorial = false;
 			Stats.TutorialState = 0;

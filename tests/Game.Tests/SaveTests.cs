@@ -223,18 +223,7 @@ namespace Game.Tests
 			Program.LoadFirstScene();
 			foreach (GameObject info in CoreStuff.Instance.infoObjects)
 				if (info.GetComponent<Epitaphs>()) info.GetComponent<Epitaphs>().Epitaph = new List<string> { "Here lies", "Bit", "Chewed", "Gone" };
-			Spawn<Stats>();
-			Spawn<CombatTraining>().List = new CombatTech[0];
-			Spawn<EndlessModifiers>().List = new Modifier[0];
-			var bar = Engine.Prefab("Bar");
-			bar.AddComponent<SimpleSprite>();
-			var transition = Engine.Prefab("Transition");
-			transition.AddComponent<Transition>().bar = bar;
-			var manager = new GameObject("GameManager");
-			manager.SetActive(false);
-			manager.AddComponent<GameManager>().transitionPrefab = transition;
-			Wire(manager.GetComponent<GameManager>());
-			manager.SetActive(true);
+			RunObjects(new string[0], new string[0]);
 			Engine.Run(30);
 		}
 

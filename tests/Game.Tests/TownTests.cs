@@ -471,27 +471,11 @@ namespace Game.Tests
 		/// <summary>The program's own start, owned, up to the title, with the scene lists the town reads, then a new run's stats.</summary>
 		private static void StartGame()
 		{
-			SteamApps.StandInOwned = true;
-			Program.LoadFirstScene();
-			for (int i = 0; i < 600 && !(CoreStuff.Instance.GameReady && Application.loadedLevelName == "Title"); i++) Engine.Step();
-			Assert.Equal("Title", Application.loadedLevelName);
-			var training = new GameObject("CombatTraining");
-			training.SetActive(false);
-			training.AddComponent<CombatTraining>().List = new[] { new CombatTech { name = "Kick" }, new CombatTech { name = "Block" } };
-			training.SetActive(true);
-			var modifiers = new GameObject("EndlessModifiers");
-			modifiers.SetActive(false);
-			modifiers.AddComponent<EndlessModifiers>().List = new[] { "Bad Weather", "Closer Landmarks", "Deep Sleeper", "Fortitude", "All Fat Zombies", "Baby On Board", "Infected Party", "Lone Protagonist", "No Fording", "Slow Zombies" }.Select(n => new Modifier { name = n }).ToArray();
-			modifiers.SetActive(true);
-			Spawn<Stats>();
-			var manager = new GameObject("GameManager");
-			manager.SetActive(false);
-			GameManager game = Wire(manager.AddComponent<GameManager>());
-			game.transitionPrefab = Engine.Prefab("Transition");
-			Wire(game.transitionPrefab.AddComponent<Transition>()).bar.AddComponent<SimpleSprite>();
-			game.timePopupPrefab = Engine.Prefab("TimePopup");
-			Wire(game.timePopupPrefab.AddComponent<TimePopup>()).popUpPrefab = Popup();
-			manager.SetActive(true);
+			StartOwned();
+			GameObject timePopup = Engine.Prefab("TimePopup");
+			Wire(timePopup.AddComponent<TimePopup>()).popUpPrefab = Popup();
+			RunObjects(new[] { "Kick", "Block" },
+				new[] { "Bad Weather", "Closer Landmarks", "Deep Sleeper", "Fortitude", "All Fat Zombies", "Baby On Board", "Infected Party", "Lone Protagonist", "No Fording", "Slow Zombies" }, timePopup);
 			Parts();
 			BetterPanelManager.hackOtherActivePanelName = null;
 			GameManager.GameTimeScale = 1f;
