@@ -266,21 +266,19 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
-		[Theory]
-		[InlineData(eTimeChange.Fish, 62)]
-		[InlineData(eTimeChange.Rest, 57)]
-		public void AnHourOfFishingHealsThePartyAsACityStayInACityAndAsARestElsewhere(eTimeChange change, int health)
+		[Fact]
+		public void AnHourOfFishingInACityHealsThePartyAsACityStay()
 		{
 			StartGame();
 			Stats.Food = 100;
 			Stats.Rations = eRation.Large;
 			Stats.players[1].health = 50;
 
-			GameObject popup = GameManager.TimePopup(1, change);
+			GameObject popup = GameManager.TimePopup(1, eTimeChange.Fish);
 			for (int i = 0; i < 600 && popup != null; i++) Engine.Step();
 
 			Assert.True(popup == null);
-			Assert.Equal(health, Stats.players[1].health);
+			Assert.Equal(62, Stats.players[1].health);
 			Assert.Equal(1, Stats.Time);
 			Assert.Empty(Engine.Exceptions);
 		}

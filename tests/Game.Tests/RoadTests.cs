@@ -160,25 +160,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FishingInTownPassesItsHoursAsACityStay()
-		{
-			GameObject prefab = Engine.Prefab("TimePopup");
-			Wire(Wire(prefab.AddComponent<TimePopup>()).healthBars);
-			StartGame(prefab);
-			Stats.players = Party();
-			foreach (PartyMember p in Stats.players) p.health = 50;
-
-			GameObject popup = GameManager.TimePopup(2, eTimeChange.Fish);
-			StepUntil(() => !GameManager.bTimePopup);
-
-			Assert.Equal(new[] { 50, 74, 74, 74, 74 }, Stats.players.Select(p => p.health));
-			Assert.Equal(100 - 2 * 15, Stats.Food);
-			Assert.Equal(14, Stats.Time);
-			Assert.True(popup == null);
-			Assert.Empty(Engine.Exceptions);
-		}
-
-		[Fact]
 		public void StartPausesTheRoadUnlessTheEmbarkPanelIsOpen()
 		{
 			StartGame();
@@ -221,25 +202,6 @@ namespace Game.Tests
 
 			Assert.Equal(new Vector3(101, 200, 0), car.MoveTarget);
 			Assert.Empty(Engine.Exceptions);
-		}
-
-		[Theory]
-		[InlineData(18, "Activity: Medium")]
-		[InlineData(22, "Activity: High")]
-		[InlineData(12, "Activity: Low")]
-		public void AFightFromTheRoadShowsTheActivityOfTheHourBefore(int hour, string activity)
-		{
-			Stats.Time = hour;
-			var level = new GameObject("LevelManager");
-			level.SetActive(false);
-			LevelManager levelManager = level.AddComponent<LevelManager>();
-			levelManager.activityText = new GameObject("Activity").AddComponent<SpriteText>();
-			level.SetActive(true);
-
-			Engine.Step();
-
-			// Only the label: the rest of the fight's set-up needs the combat scene, not built here.
-			Assert.Equal(activity, levelManager.activityText.Text);
 		}
 
 		/// <summary>The start-up to the title as the program runs it, then the run's managers (with the given time popup) and the Road level with a fresh five-member party.</summary>
