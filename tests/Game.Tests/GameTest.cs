@@ -31,6 +31,7 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Engine.Reset();
+			if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
 		}
 
 		protected static T Spawn<T>(string name = null) where T : Component
