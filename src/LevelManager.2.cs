@@ -1560,7 +1560,7 @@ public class LevelManager : MonoBehaviour {
 			modifiedHour += 24;
 		}
 		
-		num = (int)((float)num + ((float)num * (-0.5f +(Mathf.Abs(Stats.Time - 12)  / 12.0f))));
+		num = (int)((float)num + ((float)num * (-0.5f +(Mathf.Abs(modifiedHour - 12)  / 12.0f))));
 		
 		return num;
 	}

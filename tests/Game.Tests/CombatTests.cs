@@ -34,10 +34,10 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(0, "Activity: Deadly", 24)]
-		[InlineData(22, "Activity: High", 21)]
-		[InlineData(18, "Activity: Medium", 16)]
-		[InlineData(12, "Activity: Low", 8)]
+		[InlineData(0, "Activity: Deadly", 22)]
+		[InlineData(22, "Activity: High", 20)]
+		[InlineData(18, "Activity: Medium", 14)]
+		[InlineData(12, "Activity: Low", 9)]
 		public void TheHourSetsTheActivityShownAndHowManyZombiesTheScavengeSends(int hour, string activity, int zombies)
 		{
 			StartGame();
