@@ -612,15 +612,6 @@ namespace Game.Tests
 			return Wire(panel.AddComponent<T>());
 		}
 
-		/// <summary>A button the scene wires to a method of its script.</summary>
-		private static UIButton Button(MonoBehaviour script, string method)
-		{
-			UIButton button = new GameObject(method).AddComponent<UIButton>();
-			button.transform.parent = script.transform;
-			button.scriptWithMethodToInvoke = script;
-			button.methodToInvoke = method;
-			return button;
-		}
 
 		/// <summary>Taps the first field and submits a line in each of Steam's on-screen keyboards as they come up.</summary>
 		private static void Type(UITextField first, params string[] lines)

@@ -70,6 +70,16 @@ namespace Game.Tests
 			return manager;
 		}
 
+		/// <summary>A button under parent (by default the target's own object) that calls the target's method, as its scene wired it.</summary>
+		protected static UIButton Button(MonoBehaviour target, string method, GameObject parent = null)
+		{
+			UIButton button = new GameObject(method).AddComponent<UIButton>();
+			button.transform.parent = (parent ?? target.gameObject).transform;
+			button.scriptWithMethodToInvoke = target;
+			button.methodToInvoke = method;
+			return button;
+		}
+
 		/// <summary>A component on its own object with its object fields wired (see Wire) before its Awake runs.</summary>
 		protected static T SpawnWired<T>(string name = null) where T : Component
 		{

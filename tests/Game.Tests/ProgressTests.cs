@@ -226,7 +226,7 @@ namespace Game.Tests
 		{
 			Spawn<AudioManager>();
 			StorePopupPrompt prompt = SpawnWired<StorePopupPrompt>();
-			Button(prompt.gameObject, prompt, "Cancel");
+			Button(prompt, "Cancel");
 			Time.timeScale = 0f;
 
 			var shown = new List<string>();
@@ -268,7 +268,7 @@ namespace Game.Tests
 			FullGameUnlock buyScreen = Spawn<FullGameUnlock>();
 			Engine.Step();
 
-			Button(buyScreen.gameObject, buyScreen, "BuyExpansion").Click();
+			Button(buyScreen, "BuyExpansion").Click();
 			Engine.Step();
 			Assert.Equal("GameIntializer", Application.loadedLevelName);
 			Assert.Null(CoreStuff.Instance);
@@ -321,14 +321,6 @@ namespace Game.Tests
 			return prefab;
 		}
 
-		static UIButton Button(GameObject parent, MonoBehaviour target, string method)
-		{
-			UIButton button = new GameObject(method).AddComponent<UIButton>();
-			button.transform.parent = parent.transform;
-			button.scriptWithMethodToInvoke = target;
-			button.methodToInvoke = method;
-			return button;
-		}
 
 		/// <summary>The high score screen, opened and switched to the online board of its first mode (campaign, easy).</summary>
 		static HighScore OpenOnlineScores()
@@ -339,7 +331,7 @@ namespace Game.Tests
 				pair.Key.scriptWithMethodToInvoke = screen;
 				pair.Key.methodToInvoke = pair.Value;
 			}
-			UIButton online = Button(screen.onlineSelect, screen, "Online");
+			UIButton online = Button(screen, "Online", screen.onlineSelect);
 			screen.gameObject.SetActive(true);
 			screen.onlineButton.Click();
 			online.Click();
