@@ -13,7 +13,10 @@ public static class Program
 		Engine.Run(int.MaxValue);
 	}
 
-	/// <summary>The objects the first scene holds: CoreStuff with its VR root and the info prefabs it spawns, and GameInitilizer.</summary>
+	/// <summary>
+	/// The objects the first scene holds: CoreStuff with its VR root and the info prefabs it spawns, the combat techs and
+	/// endless modifiers that the boot's save path reads (kept with CoreStuff across levels; their lists are scene data), and GameInitilizer.
+	/// </summary>
 	public static void LoadFirstScene()
 	{
 		Engine.StartLevel("GameIntializer");
@@ -25,6 +28,8 @@ public static class Program
 		var coreStuff = core.AddComponent<CoreStuff>();
 		Set(coreStuff, "VRRoot", vrRoot);
 		coreStuff.infoObjects = new[] { Info<POIinfo>(), Info<SkullInfo>(), Info<Epitaphs>(), Info<AudioManager>() };
+		core.AddComponent<CombatTraining>();
+		core.AddComponent<EndlessModifiers>();
 		core.SetActive(true);
 		new GameObject("GameInitilizer").AddComponent<GameInitilizer>();
 	}

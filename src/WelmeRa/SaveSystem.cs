@@ -60,6 +60,7 @@ namespace WelmeRa
 		/// it.
 		/// </summary>
 		private static bool bPendingMerge = false;
+		private static bool bCurrentSlotWasFree = false;
 		private static bool bUpgradedOnce = false;
 		
 		/// <summary>
@@ -299,6 +300,7 @@ namespace WelmeRa
 				return;
 			
 			bPendingMerge = false;
+			bCurrentSlotWasFree = !HasKey( "StatsString" + Stats.CurrentSaveSlot );
 			
 			Stats.ClearSaveGame( false );
 			CoreStuff.Instance.Reload( PostReloadMerge );			
@@ -354,6 +356,11 @@ namespace WelmeRa
 				Stats.Load();
 			}
 			
+			// The clears above write a cleared run into the current slot; a slot that was free stays free.
+			if ( bCurrentSlotWasFree )
+				DeleteKey( "StatsString" + Stats.CurrentSaveSlot );
+			Flush();
+			
 			// Old endless-mode progress is not placed into a story slot.
 			if ( OldEndlessString.StartsWith( "True" ) )
 				return;
@@ -379,7 +386,7 @@ namespace WelmeRa
 				Stats.SerializeString( "TravelUpgrades" + slotNum, ref OldTravelUpgrades, true );
 				Stats.SerializeString( "TravelEndless" + slotNum, ref OldTravelEndless, true );
 				Stats.SerializeString( "MarketSupplyAndValue" + slotNum, ref OldMarketAndSupply, true );
-				Stats.Save();
+				Flush();
 			}
 			else
 			{

@@ -137,10 +137,21 @@ namespace Game.Tests
 			Assert.Equal(Path.Combine(DataPath, active), SaveSystem.GetCurrentFileName());
 		}
 
-		[Fact]
-		public void AnOldEditionSaveIsMergedIntoTheFirstFreeSlotAtTheFirstStart()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void AnOldEditionSaveIsMergedIntoTheFirstFreeSlotAtTheFirstStart(bool ownRunInFirstSlot)
 		{
-			string oldRun = "0~False~~Old Ada~70~0~~0~False~";
+			if (ownRunInFirstSlot)
+			{
+				StartGame();
+				SaveRun(0, "Ada", 80, false);
+				SaveSystem.Flush(false);
+				Engine.Reset();
+				SaveSystem.WipeSaveData();
+			}
+			string oldRun = "0~False~~Old Ada~70~0~~0~False~Old Bo~60~0~~0~False~" + string.Concat(Enumerable.Repeat("~0~0~~0~False~", 3)) +
+				"5~0~88~0~False~0~False~0~False~0~0~0~1~1~700~";
 			string oldAchievements = "0.5;1;" + string.Concat(Enumerable.Repeat("0;", 25)) + "1;";
 			Directory.CreateDirectory(DataPath);
 			File.WriteAllText(Path.Combine(DataPath, "PlayerPrefs.txt"),
@@ -150,15 +161,25 @@ namespace Game.Tests
 			Stats.CurrentSaveSlot = 1;
 
 			StartGame();
+			SaveSlotPanel panel = SlotPanel();
 
-			Assert.Equal(oldRun, SaveSystem.GetString("StatsString0"));
+			int oldSlot = ownRunInFirstSlot ? 1 : 0;
+			for (int i = 0; i < 4; i++)
+				Assert.Equal(i == oldSlot ? "Old Ada" : i == 0 ? "Ada" : "New Game", panel.saveSlotButtons[i].Text.Split('\n')[0]);
 			Assert.Equal("0110", SaveSystem.GetString("Tombstone"));
 			Assert.Equal(15, CoreStuff.Instance.GetAchievementProgress(AchievementManager.EAchievementNames.ACH_GraveRobber));
 			Assert.Equal(1, CoreStuff.Instance.GetAchievementProgress(AchievementManager.EAchievementNames.ACH_TheLoner));
 			Assert.True(SaveSystem.GetBool("OwnsFullGame"));
-			Assert.Contains("StatsString0 : " + oldRun + " : System.String", RemoteSave());
-			Assert.False(File.Exists(Path.Combine(DataPath, "PlayerPrefs.txt")));
+			Assert.Contains("StatsString" + oldSlot + " : " + oldRun + " : System.String", RemoteSave());
 			Assert.True(File.Exists(Path.Combine(DataPath, "PlayerPrefs2.txt.bak")));
+
+			panel.saveSlotButtons[oldSlot].Click();
+			Engine.Run(90);
+
+			Assert.Equal("Road", Application.loadedLevelName);
+			Assert.Equal(new[] { "Old Ada", "Old Bo" }, Stats.players.Take(2).Select(p => p.playerName));
+			Assert.Equal(88, Stats.Food);
+			Assert.Equal(700, Stats.Distance);
 			Assert.Empty(Engine.Exceptions);
 		}
 
@@ -223,8 +244,8 @@ namespace Game.Tests
 			Program.LoadFirstScene();
 			foreach (GameObject info in CoreStuff.Instance.infoObjects)
 				if (info.GetComponent<Epitaphs>()) info.GetComponent<Epitaphs>().Epitaph = new List<string> { "Here lies", "Bit", "Chewed", "Gone" };
-			RunObjects(new string[0], new string[0]);
 			Engine.Run(30);
+			RunObjects(new string[0], new string[0]);
 		}
 
 		/// <summary>A new process: the engine's objects go, the save table is empty and the game starts again from its files.</summary>
