@@ -129,11 +129,10 @@ public class DrivingPanel : MonoBehaviour
                     string s = "You were overrun by the horde. You lost the following:";
                     for (int i = 0; i < resources.Count; i++)
                     {
-                        if (Stats.GetResource(resources[i]) > 0)
+                        if (amounts[i] < 0)
                         {
-							// Shows the smaller of what is held now and the amount rolled, even
-							// though the loss was already applied in Calculate.
-							s += "\n" + Mathf.Min(Stats.GetResource(resources[i]), Mathf.Abs(amounts[i])) + " " + Stats.GetResourceString(resources[i], amounts[i]);
+							// Shows the amount Calculate took.
+							s += "\n" + -amounts[i] + " " + Stats.GetResourceString(resources[i], amounts[i]);
                         }
                     }
                     if (deadMan != null)
@@ -286,6 +285,8 @@ public class DrivingPanel : MonoBehaviour
             Stats.CarHealth = Mathf.Max(0, Stats.CarHealth - ((int)(40 * loseScale)));
             for(int i = 0; i < resources.Count; i++)
             {
+                // No more than is held can be taken.
+                amounts[i] = -Mathf.Min(Stats.GetResource(resources[i]), -amounts[i]);
                 Stats.GiveResource(resources[i], amounts[i], false);
             }
             if(deadMan != null)

@@ -339,17 +339,18 @@ public class FinishCombatScreen : MonoBehaviour {
 		this.amounts.Add(-Stats.GetResourceAmount(this.resources[1], 1f));
 		this.amounts.Add(-Stats.GetResourceAmount(this.resources[2], 1f));
 		for(int i = 0; i < this.resources.Count; i++){
+			// No more than is held can be taken.
+			this.amounts[i] = -Mathf.Min(Stats.GetResource(this.resources[i]), -this.amounts[i]);
 			Stats.GiveResource(this.resources[i], this.amounts[i], true);
 		}
 		string text = "You get overrun by the bandits. They rob you of the following:";
 		for(int j = 0; j < this.resources.Count; j++){
-			// Text is built after the removal, so it lists resources that still have stock,
-			// showing the smaller of what remains and the amount taken.
-			if(Stats.GetResource(this.resources[j]) > 0){
+			// Lists each resource that was taken, with the amount taken.
+			if(this.amounts[j] < 0){
 				text = string.Concat(new object[]{
 					text,
 					"\n",
-					Mathf.Min(Stats.GetResource(this.resources[j]), Mathf.Abs(this.amounts[j])),
+					-this.amounts[j],
 					" ",
 					Stats.GetResourceString(this.resources[j], (float)this.amounts[j])
 				});

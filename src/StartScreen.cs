@@ -212,13 +212,10 @@ public class StartScreen : MonoBehaviour
         currentScreen = secondFinaleScreen;
     }
 
-    /// <summary>
-    /// Unlike the other intros this does not update currentScreen, so it still points at the first
-    /// road bandit screen.
-    /// </summary>
     public void RoadBanditIntro()
     {
         firstRoadBanditScreen.SetActive(false);
         secondRoadBanditScreen.SetActive(true);
+        currentScreen = secondRoadBanditScreen;
     }
 }

@@ -283,6 +283,46 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
+		[Fact]
+		public void LosingAChaseListsEveryGoodTheBanditsTookWithTheAmountTaken()
+		{
+			StartGame();
+			eResource[] goods = { eResource.Ammo, eResource.Food, eResource.Fuel, eResource.Scrap, eResource.Medkit, eResource.Money, eResource.Battery, eResource.Tire, eResource.Muffler };
+			Stats.Ammo = Stats.Food = Stats.Scrap = Stats.Medkit = Stats.Money = Stats.Battery = Stats.Tire = Stats.Muffler = 3;
+			Stats.Fuel = 3f;
+			Stats.CarHealth = 100;
+			LevelManager level = StartCombat(Stats.CombatTemplate.ChaseTemplate());
+			level.MotorcyclePrefab = Engine.Prefab("Motorcycle");
+			level.MotorcyclePrefab.AddComponent<Motorcycle>().playerPos = Child<Transform>(level.MotorcyclePrefab, "playerPos").gameObject;
+			Engine.Step();
+
+			level._PlayerCar.GetComponent<PlayerCar>().HitCar(100);
+
+			string[] taken = goods.Where(g => Stats.GetResource(g) < 3).Select(g => (3 - Stats.GetResource(g)) + " " + Stats.GetResourceString(g, 3 - Stats.GetResource(g))).ToArray();
+			Assert.NotEmpty(taken);
+			Assert.Equal(taken.OrderBy(t => t), level.finishCombatScreen.chaseLoseText.Text.Split('\n').Skip(1).OrderBy(t => t));
+			Assert.True(level.finishCombatScreen.chaseLoseScreen.activeSelf);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void TheRoadBanditsSecondIntroPageGivesWayToTheWeaponSelect()
+		{
+			StartGame();
+			Stats.CurrentCombatTemplate = Stats.CombatTemplate.ChaseTemplate();
+			StartScreen screen = SpawnWired<StartScreen>();
+			Assert.True(screen.firstRoadBanditScreen.activeSelf);
+			screen.WeaponSelectScreen.SetActive(false);
+
+			Button(screen, "RoadBanditIntro").Click();
+			Button(screen, "WeaponSelect").Click();
+
+			Assert.False(screen.firstRoadBanditScreen.activeSelf);
+			Assert.False(screen.secondRoadBanditScreen.activeSelf);
+			Assert.True(screen.WeaponSelectScreen.activeSelf);
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		/// <summary>The program's own start, owned, up to the title; then a party of five and the objects every scene of a run holds.</summary>
 		private static void StartGame()
 		{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -304,6 +305,31 @@ namespace Game.Tests
 			Engine.Run(90);
 			AssertBackOnTheRoad();
 			Assert.Equal(eLocationState.Left, Stats.LocationState);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
+		public void BeingOverrunInTheHordeListsEveryGoodItTookWithTheAmountTaken()
+		{
+			StartRun();
+			Stats.Money = 30;
+			Stats.Fuel = 5f;
+			Stats.Battery = 1;
+			Stats.Time = 23;
+			FordingPanel panel = FordingScene();
+			panel.fordingState.hordeDisposition = eHordeDisposition.Ravenous;
+			Random.InitState(3);
+
+			Button(panel, "Sneak").Click();
+			Engine.Run(660);
+
+			var held = new Dictionary<eResource, int> { { eResource.Money, 30 }, { eResource.Fuel, 5 }, { eResource.Battery, 1 } };
+			string[] taken = held.Keys.Where(g => Stats.GetResource(g) < held[g])
+				.Select(g => (held[g] - Stats.GetResource(g)) + " " + Stats.GetResourceString(g, held[g] - Stats.GetResource(g))).ToArray();
+			string text = panel.drivingPanel.GetComponentInChildren<FordPopup>().GetComponentInChildren<BTButton>().Text;
+			Assert.StartsWith("You were overrun by the horde.", text);
+			Assert.NotEmpty(taken);
+			Assert.Equal(taken.OrderBy(t => t), text.Split('\n').Skip(1).Where(l => char.IsDigit(l[0])).OrderBy(t => t));
 			Assert.Empty(Engine.Exceptions);
 		}
 
