@@ -139,8 +139,8 @@ public class OctoManager : MonoBehaviour {
                         octoSpriteIntro.gameObject.SetActive(false);
                         octoSprite.gameObject.SetActive(true);
                         octoSprite.PlayAnim("Swim");
-                        leftSideWaterFX1.transform.parent = octoSpriteIntro.transform;
-                        rightSideWaterFX1.transform.parent = octoSpriteIntro.transform;
+                        leftSideWaterFX1.transform.parent = octoSprite.transform;
+                        rightSideWaterFX1.transform.parent = octoSprite.transform;
                     }
                 }
                 // Within 5 degrees of the goal the drive ends; the goal then moves on 180 degrees

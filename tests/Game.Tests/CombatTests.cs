@@ -323,6 +323,27 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
+		[Fact]
+		public void TheWaterSplashesShowBesideTheOctopusWhenTheShootingBegins()
+		{
+			StartGame();
+			LevelManager level = StartCombat(Stats.CombatTemplate.OctoTemplate());
+			level.OctoPrefab = OctoPrefab(level);
+			level._PlayerCar.GetComponent<PlayerCar>().moveButton.gameObject.AddComponent<BoxCollider>();
+			level._Player2Corgi.SetActive(false);
+			level._Player2Shootout.SetActive(false);
+			level._Player2Shootout.AddComponent<PlayerTwo>();
+
+			Engine.Step();
+			for (int i = 0; i < 600 && level.octo.state != OctoManager.eState.Shooting; i++) Engine.Step();
+
+			Assert.Equal(OctoManager.eState.Shooting, level.octo.state);
+			Assert.False(level.octo.octoSpriteIntro.gameObject.activeSelf);
+			Assert.True(level.octo.rightSideWaterFX1.activeInHierarchy);
+			Assert.True(level.octo.rightSideWaterFX2.activeInHierarchy);
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		/// <summary>The program's own start, owned, up to the title; then a party of five and the objects every scene of a run holds.</summary>
 		private static void StartGame()
 		{
@@ -551,6 +572,50 @@ namespace Game.Tests
 			Engine.Step();
 			Input.SetMouseButton(0, false);
 			Engine.Step();
+		}
+
+		/// <summary>The octopus boss for the level's players: its intro and main sprites with the water splashes beside them, the turning safe haven, the two roads, the head, the blocking tentacles and a shooting tentacle prefab.</summary>
+		private static GameObject OctoPrefab(LevelManager level)
+		{
+			GameObject prefab = Engine.Prefab("Octo");
+			OctoManager octo = prefab.AddComponent<OctoManager>();
+			octo.playerFoot = level._Player.GetComponent<Player>();
+			octo.playerCar = level._PlayerCar.GetComponent<PlayerCar>();
+			octo.octoSpriteIntro = Child<PackedSprite>(prefab, "octoSpriteIntro");
+			octo.octoSpriteIntro.gameObject.AddComponent<GrowShrinkSprite>();
+			octo.octoSprite = Child<PackedSprite>(prefab, "octoSprite");
+			foreach (PackedSprite sprite in new[] { octo.octoSpriteIntro, octo.octoSprite })
+				sprite.animations = new[] { new UVAnimation { name = "Swim" }, new UVAnimation { name = "Stun" } };
+			octo.rightSideWaterFX1 = Child<Transform>(octo.octoSpriteIntro.gameObject, "rightSideWaterFX1").gameObject;
+			octo.leftSideWaterFX1 = Child<Transform>(octo.octoSpriteIntro.gameObject, "leftSideWaterFX1").gameObject;
+			octo.rightSideWaterFX2 = Child<Transform>(octo.octoSprite.gameObject, "rightSideWaterFX2").gameObject;
+			octo.shRotate = Child<SafeHavenRotate>(prefab, "SafeHaven");
+			octo.shRotate.gameObject.AddComponent<TweenFloat>();
+			octo.safeHaven = octo.shRotate.gameObject;
+			octo.road1 = Child<ScrollingBackground>(prefab, "road1");
+			octo.road2 = Child<ScrollingBackground>(prefab, "road2");
+			foreach (ScrollingBackground road in new[] { octo.road1, octo.road2 })
+			{
+				road.gameObject.AddComponent<TweenFloat>();
+				road.spritePrefab = Engine.Prefab("Road");
+				road.spritePrefab.AddComponent<PackedSprite>().width = 400f;
+			}
+			octo.octoHead = Child<OctoHead>(prefab, "octoHead");
+			octo.octoHead.gameObject.AddComponent<BoxCollider>();
+			octo.leftBlockTent = Child<TentacleBlocking>(prefab, "leftBlockTent");
+			octo.rightBlockTent = Child<TentacleBlocking>(prefab, "rightBlockTent");
+			foreach (TentacleBlocking tent in new[] { octo.leftBlockTent, octo.rightBlockTent })
+			{
+				tent.gameObject.AddComponent<PackedSprite>().animations = Enumerable.Range(0, 3).Select(i => new UVAnimation()).ToArray();
+				tent.gameObject.AddComponent<GrowShrinkSprite>();
+				tent.colliders = Enumerable.Range(0, 3).Select(i => Child<BoxCollider>(tent.gameObject, "hit" + i).gameObject).ToArray();
+			}
+			octo.tentacleShootingPrefab = Engine.Prefab("TentacleShooting");
+			octo.tentacleShootingPrefab.AddComponent<PackedSprite>().height = 100f;
+			octo.tentacleShootingPrefab.AddComponent<TentacleShooting>();
+			octo.rotateGoal = 170f;
+			Wire(octo);
+			return prefab;
 		}
 
 		private static GameObject PickupPrefab(Pickup.ItemType type, int quantity)
