@@ -78,6 +78,7 @@ public class RoadPanel : MonoBehaviour
 		{
 			GameManager.pauseMenu.SetActive(true);
             GameManager.Paused = true;
+            Time.timeScale = 0;
 		}
 	}
 	

@@ -80,6 +80,19 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ThePauseButtonHoldsTheCarStillUnderThePauseMenu()
+		{
+			GPS gps = StartRoad(null);
+
+			Button(gps.roadPanel, "PauseButton").Click();
+			Engine.Run(600);
+
+			Assert.True(GameManager.pauseMenu.activeSelf);
+			Assert.Equal(100, Stats.Distance);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void TheHourlyMealEatsByRationsAndAnEmptyLarderStarvesTheParty()
 		{
 			Stats.Endless = false;
