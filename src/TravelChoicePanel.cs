@@ -164,6 +164,16 @@ public class TravelChoicePanel : MonoBehaviour
             lastLine.GetComponent<PixelLine>().bImmediate = true;
         }
         Debug.Log(WelmeRa.SaveSystem.GetString("TravelUpgrades" + Stats.CurrentSaveSlot) + " " + string.IsNullOrEmpty(WelmeRa.SaveSystem.GetString("TravelUpgrades" + Stats.CurrentSaveSlot))); ;
+        // An empty stored string means nothing has been rolled for this stop yet. Embark writes
+        // it empty after leaving.
+        if (string.IsNullOrEmpty(WelmeRa.SaveSystem.GetString("TravelUpgrades" + Stats.CurrentSaveSlot)))
+        {
+            Save();
+        }
+        else
+        {
+            Load();
+        }
     }
 
     public void FixedUpdate()

@@ -17,6 +17,8 @@ namespace Game.Tests
 	/// </summary>
 	public abstract class GameTest : IDisposable
 	{
+		/// <summary>The Final Cut DLC's Steam app ID.</summary>
+		protected const uint FinalCutAppId = 408300;
 		protected static readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
 
 		protected GameTest()

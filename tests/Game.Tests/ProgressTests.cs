@@ -12,7 +12,6 @@ namespace Game.Tests
 {
 	public class ProgressTests : GameTest
 	{
-		const uint FinalCutAppId = 408300;
 		/// <summary>A popup scrolls out, shows 3 s and scrolls back: 4 s at 60 frames a second, and a little.</summary>
 		const int PopupFrames = 250;
 

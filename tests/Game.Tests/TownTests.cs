@@ -468,6 +468,35 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
+		[Fact]
+		public void TheRouteChoiceOffersTheSameSuppliesEachTimeItOpensAtAStop()
+		{
+			SteamApps.StandInInstalledDlc.Add(FinalCutAppId);
+			StartGame();
+			Stats.Endless = false;
+			Stats.Distance = 300;
+			Stats.VisitedLandmarks = new List<int>();
+			var city = new Landmark { Name = "Pittsburgh", landmarkID = eLandmark.Pittsburgh, bCity = true, destinations = new LandmarkDestination[0] };
+			var town = new Landmark { Name = "Somewhere", landmarkID = eLandmark.Farmland, destinations = new LandmarkDestination[0] };
+			var here = new Landmark { Name = "Washington DC", landmarkID = eLandmark.WashingtonDC, destinations = new[] { new LandmarkDestination { landmarkID = city.landmarkID, distance = 300 }, new LandmarkDestination { landmarkID = town.landmarkID, distance = 200 } } };
+			foreach (Landmark stop in new[] { here, city, town }) stop.bigMapIcon = new GameObject(stop.Name, typeof(UIButton));
+			var gps = new GameObject("GPS");
+			gps.SetActive(false);
+			gps.AddComponent<GPS>().Landmarks = new List<Landmark> { here, city, town };
+			gps.SetActive(true);
+			Stats.CurrentDestination = here;
+			UnityEngine.Random.InitState(2);
+			TravelChoicePanel choice = Open<TravelChoicePanel>(p => p.PixelLinePrefab.AddComponent<PixelLine>());
+			Func<string> offers = () => string.Join(",", choice.carUpgrade.Select(c => c.name).Concat(choice.combatTech.Select(t => t.name)));
+			string first = offers();
+
+			choice.gameObject.SetActive(false);
+			choice.gameObject.SetActive(true);
+
+			Assert.Equal(first, offers());
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		/// <summary>The program's own start, owned, up to the title, with the scene lists the town reads, then a new run's stats.</summary>
 		private static void StartGame()
 		{
