@@ -255,6 +255,8 @@ public class TownPanel : MonoBehaviour
                 num2--;
             }
         }
+        // Hides what the last stop's roll showed and this one did not.
+        this.ReloadCurrentDisplay();
     }
 
     public bool Rand(float chancePerc)

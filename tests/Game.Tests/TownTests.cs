@@ -389,19 +389,17 @@ namespace Game.Tests
 		[Theory]
 		[InlineData(true)]
 		[InlineData(false)]
-		public void TheTownIsDressedOncePerStopAndLooksTheSameWhenTheMenuComesBackToIt(bool city)
+		public void TheTownIsDressedOncePerStopWithOnlyWhatItRolledAndLooksTheSameWhenTheMenuComesBackToIt(bool city)
 		{
 			StartGame();
 			Market.Save();
 			Arrive(new Landmark { Name = "Somewhere", landmarkID = eLandmark.Pittsburgh, bCity = city }, new GameObject("MenuPanel"));
+			// The scenery is all showing, as a busier stop's picture could leave it.
 			TownPanel town = Open<TownPanel>(p =>
 			{
 				foreach (Transform t in p.transform.Cast<Transform>().ToList())
 					if (t.gameObject != p.images && t.gameObject != p.autoShopButton && t.gameObject != p.combatTrainerButton)
-					{
 						t.parent = p.images.transform;
-						t.gameObject.SetActive(false);
-					}
 			});
 			Engine.Step();
 			GameObject[] scenery = town.images.transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
