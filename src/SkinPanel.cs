@@ -21,6 +21,7 @@ public class SkinPanel : MonoBehaviour
     public SpriteText lockedText;
     private float animStart;
     private float animTime;
+    private bool bShifted;
 
     public void OnEnable()
     {
@@ -44,11 +45,11 @@ public class SkinPanel : MonoBehaviour
             Stats.UnlockSkin(eSkin.TheDirector);
         }
 
-        // Without Final Cut only the first four buttons remain, shifted by (70, -75) so they sit
-        // in the space the hidden ones leave. This runs on every enable, so each enable shifts
-        // them again.
-        if (!Stats.bOwnsFinalCut)
+        // Without Final Cut only the first four buttons remain, shifted once by (70, -75) so they
+        // sit in the space the hidden ones leave.
+        if (!Stats.bOwnsFinalCut && !bShifted)
         {
+            bShifted = true;
             for (int i = 0; i < 4; i++)
             {
                 selectedButton[i].transform.Translate(new Vector3(70f, -75f, 0f));

@@ -281,6 +281,29 @@ namespace Game.Tests
 			BetterPanelManager.hackOtherActivePanelName = null; // it would force every later panel manager onto that panel
 		}
 
+		[Fact]
+		public void WithoutFinalCutTheFirstFourCharactersMoveOnceIntoTheSpaceTheOthersLeave()
+		{
+			StartGame();
+			var go = new GameObject("SkinPanel");
+			go.SetActive(false);
+			SkinPanel panel = go.AddComponent<SkinPanel>();
+			panel.selectedButton = Enumerable.Range(1, 10).Select(i => Button(panel, "Character" + i)).ToArray();
+			panel.littleSprite = panel.selectedButton.Select(b => b.gameObject.AddComponent<PackedSprite>()).ToArray();
+			Wire(panel).PanelManager.gameObject.SetActive(false); // the title's panels, which these visits leave alone
+
+			for (int visit = 0; visit < 3; visit++)
+			{
+				go.SetActive(true);
+				Engine.Step();
+				go.SetActive(false);
+			}
+
+			Assert.Equal(new Vector3(70f, -75f, 0f), panel.selectedButton[0].transform.position);
+			Assert.False(panel.selectedButton[4].gameObject.activeSelf);
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		/// <summary>The owned start-up up to the title (with the title's GameManager), from an empty save; scene adds the first scene's inspector data.</summary>
 		static void StartGame(Action<CoreStuff> scene = null)
 		{
