@@ -48,9 +48,9 @@ public class ChevyButton : MonoBehaviour
         newSpr.transform.parent = a.transform;
     }
 
-    private void OnEnable()
+    private void Awake()
     {
-        // The frame is hidden every time the button is enabled.
+        // The frame starts hidden; AchievementPanel shows it on each visit when earned.
         frame.SetActive(false);
     }
 }

@@ -282,6 +282,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheAchievementsLightTheFrameOfEachEarnedOneOnEveryVisit()
+		{
+			StartGame();
+			SpawnUnlocks().List = Enumerable.Range(0, 28).Select(i => new Chevy { AchID = (Ach)i }).ToArray();
+			Ach[] earned = { Ach.ACH_Marathon, Ach.ACH_BigBoss, Ach.ACH_Medic };
+			foreach (Ach name in earned)
+				while (!Platform.IsAchievementUnlocked(CoreStuff.Instance.GetAchievement(name))) CoreStuff.Instance.IncrementAchievement(name);
+			var go = new GameObject("AchievementPanel");
+			go.SetActive(false);
+			AchievementPanel panel = go.AddComponent<AchievementPanel>();
+			panel.buttonChevy = Prefab<ChevyButton>();
+			panel.chevySprites = Engine.Prefab("ChevySprite");
+			panel.chevySprites.AddComponent<PackedSprite>().animations = new[] { new UVAnimation() };
+			Wire(panel);
+
+			for (int visit = 0; visit < 2; visit++)
+			{
+				go.SetActive(true);
+				Engine.Step();
+				Assert.Equal(earned.Select(a => (int)a).OrderBy(i => i), panel.chevyHolder.GetComponentsInChildren<ChevyButton>().Where(b => b.frame.activeSelf).Select(b => b.chevyID));
+				Assert.Equal("Earned: 3/28", panel.earned.Text);
+				go.SetActive(false);
+			}
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void WithoutFinalCutTheFirstFourCharactersMoveOnceIntoTheSpaceTheOthersLeave()
 		{
 			StartGame();
