@@ -264,6 +264,7 @@ public class HelpPanel : MonoBehaviour {
 					break;
 					
 				case ControlType.Mouse:
+				case ControlType.Keyboard:
 					if (Stats.MouseOnly)
 						infoText.Text = "Click to move.\n\nClick on the enemy and draw a line towards yourself to aim. Release to shoot.";
 					else

@@ -55,6 +55,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void HelpsCombatPageTellsAKeyboardPlayerToMoveWithTheKeysAndAimWithTheMouse()
+		{
+			Stats.MouseOnly = false;
+			ControllerProfiles profiles = ControllerProfiles.getInstance();
+			HelpPanel help = SpawnWired<HelpPanel>();
+
+			Tap(KeyCode.W);
+			Button(help, "Combat").Click();
+
+			Assert.Equal(ControlType.Keyboard, profiles.ControllerType);
+			Assert.StartsWith("Use WASD or arrow keys to move.\n\nClick on the enemy", help.infoText.Text);
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void TheGamepadCursorStepsToTheNextButtonClicksItAndLandsOnTheNewPanel()
 		{
 			StartOwned();
