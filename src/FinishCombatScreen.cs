@@ -323,7 +323,7 @@ public class FinishCombatScreen : MonoBehaviour {
 		this.Win();
 	}
 	/// <summary>
-	/// Bandits take up to three different random resources in full.
+	/// Bandits take three different random resources, each a rolled amount up to what is held.
 	/// </summary>
 	public void LoseChase(){
 		this.chaseLoseScreen.SetActive(true);
