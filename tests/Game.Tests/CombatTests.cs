@@ -298,9 +298,9 @@ namespace Game.Tests
 
 			level._PlayerCar.GetComponent<PlayerCar>().HitCar(100);
 
-			string[] taken = goods.Where(g => Stats.GetResource(g) < 3).Select(g => (3 - Stats.GetResource(g)) + " " + Stats.GetResourceString(g, 3 - Stats.GetResource(g))).ToArray();
+			string[] taken = Taken(goods.ToDictionary(g => g, g => 3));
 			Assert.NotEmpty(taken);
-			Assert.Equal(taken.OrderBy(t => t), level.finishCombatScreen.chaseLoseText.Text.Split('\n').Skip(1).OrderBy(t => t));
+			Assert.Equal(taken, level.finishCombatScreen.chaseLoseText.Text.Split('\n').Skip(1).OrderBy(t => t));
 			Assert.True(level.finishCombatScreen.chaseLoseScreen.activeSelf);
 			Assert.Empty(Engine.Exceptions);
 		}

@@ -323,13 +323,11 @@ namespace Game.Tests
 			Button(panel, "Sneak").Click();
 			Engine.Run(660);
 
-			var held = new Dictionary<eResource, int> { { eResource.Money, 30 }, { eResource.Fuel, 5 }, { eResource.Battery, 1 } };
-			string[] taken = held.Keys.Where(g => Stats.GetResource(g) < held[g])
-				.Select(g => (held[g] - Stats.GetResource(g)) + " " + Stats.GetResourceString(g, held[g] - Stats.GetResource(g))).ToArray();
+			string[] taken = Taken(new Dictionary<eResource, int> { { eResource.Money, 30 }, { eResource.Fuel, 5 }, { eResource.Battery, 1 } });
 			string text = panel.drivingPanel.GetComponentInChildren<FordPopup>().GetComponentInChildren<BTButton>().Text;
 			Assert.StartsWith("You were overrun by the horde.", text);
 			Assert.NotEmpty(taken);
-			Assert.Equal(taken.OrderBy(t => t), text.Split('\n').Skip(1).Where(l => char.IsDigit(l[0])).OrderBy(t => t));
+			Assert.Equal(taken, text.Split('\n').Skip(1).Where(l => char.IsDigit(l[0])).OrderBy(t => t));
 			Assert.Empty(Engine.Exceptions);
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -70,6 +71,13 @@ namespace Game.Tests
 			managers.AddComponent<EndlessModifiers>().List = modifiers.Select(n => new Modifier { name = n }).ToArray();
 			managers.SetActive(true);
 			return manager;
+		}
+
+		/// <summary>The lines a loss screen lists, in order: for each good now below what was held, the amount taken and its name.</summary>
+		protected static string[] Taken(IDictionary<eResource, int> held)
+		{
+			return held.Keys.Where(g => Stats.GetResource(g) < held[g])
+				.Select(g => (held[g] - Stats.GetResource(g)) + " " + Stats.GetResourceString(g, held[g] - Stats.GetResource(g))).OrderBy(t => t).ToArray();
 		}
 
 		/// <summary>A button under parent (by default the target's own object) that calls the target's method, as its scene wired it.</summary>
