@@ -214,9 +214,8 @@ public class BuyPanel : MonoBehaviour {
 			btnPlus.controlIsEnabled = true;
 		}
 		
-		// Value*scale/amount equals Value only while amount equals scale; as amount grows, this
-		// threshold gets smaller.
-		if (Market.Value(resource)*scale/amount > Stats.Money) {
+		// Buy is allowed only if the current amount stays within the stock and the player's money.
+		if (amount > Market.Supply(resource) || Market.Value(resource)*amount/scale > Stats.Money) {
 			buyBtn.controlIsEnabled = false;
 			buyBtn.GetComponentInChildren<SpriteText>().Color = new Color(145.0f/255.0f, 145.0f/255.0f, 145.0f/255.0f);
 		} else {

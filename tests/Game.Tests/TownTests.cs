@@ -12,7 +12,7 @@ namespace Game.Tests
 	public class TownTests : GameTest
 	{
 		[Fact]
-		public void BuyingFoodChargesThePricePerTenOuncesAndTakesItOffTheShelf()
+		public void BuyingFoodChargesThePricePerTenOuncesTakesItOffTheShelfAndNeverMoreThanIsLeft()
 		{
 			StartGame();
 			Stats.Money = 100;
@@ -38,6 +38,10 @@ namespace Game.Tests
 			Assert.Equal(25, Stats.Food);
 			Assert.Equal(10, Market.supplyFood);
 			Assert.Equal("Your Money: $88", shop.yourMoney.Text);
+
+			Market.supplyFood = 5;
+			shop.btnFood.Click();
+			Assert.False(shop.buyBtn.controlIsEnabled);
 			Assert.Empty(Engine.Exceptions);
 		}
 
