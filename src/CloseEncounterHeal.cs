@@ -87,7 +87,7 @@ public class CloseEncounterHeal : MonoBehaviour
 
         AudioManager.Instance.PlaySoundEffect(stabSound);
         playerSprite.transform.Translate(Vector3.down * 27);
-        playerSprite.DoAnim((int)Stats.SkinType*2);
+        playerSprite.DoAnim((int)Stats.SkinType*2 + 1);
         playerSprite.SetCurFrame(frame);
         playerSprite.PauseAnim();
 
