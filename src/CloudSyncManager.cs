@@ -537,14 +537,16 @@ public class CloudSyncManager
             new Dictionary<AchievementManager.EAchievementNames, int>();
 
         // When both sides have data, every id from 0 up to NumAchievements is read from both
-        // dictionaries, so the indexers throw if either lacks an id.
+        // dictionaries; an id missing on either side counts as zero progress.
         if( localAchievements.Count > 0 && cloudAchievements.Count > 0 )
         {
             for( int i = 0; i < (int)AchievementManager.EAchievementNames.NumAchievements; i++ )
             {
                 AchievementManager.EAchievementNames achievement = (AchievementManager.EAchievementNames)i;
-                int localAchievementProgress = localAchievements[achievement];
-                int cloudAchievementProgress = cloudAchievements[achievement];
+                int localAchievementProgress;
+                localAchievements.TryGetValue( achievement, out localAchievementProgress );
+                int cloudAchievementProgress;
+                cloudAchievements.TryGetValue( achievement, out cloudAchievementProgress );
 
                 // The higher progress wins, e.g. local 3 and cloud 5 gives 5.
                 int cachedProgress = localAchievementProgress > cloudAchievementProgress ? localAchievementProgress : cloudAchievementProgress;
