@@ -376,7 +376,7 @@ public class ControllerInfo
             // the stick drops to 0.1 or below.
             if (AimVector.magnitude > 0.1f)
             {
-                if (!TargetingPressed)
+                if (!TargetingPressed && !TargetingHeld)
                 {
                     TargetingPressed = true;
                 }
