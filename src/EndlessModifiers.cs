@@ -90,12 +90,16 @@ public class EndlessModifiers : MonoBehaviour
         {
             int index;
             // Enables each comma-terminated name. A name without a trailing comma is ignored, and
-            // an unknown name throws. Modifiers not listed keep their current state, so this does
+            // an unknown name is skipped. Modifiers not listed keep their current state, so this does
             // not turn any off.
             while (s.Contains(","))
             {
                 index = s.IndexOf(",");
-                FindModifier(s.Substring(0, index)).bOn = true;
+                Modifier mod = FindModifier(s.Substring(0, index));
+                if (mod != null)
+                {
+                    mod.bOn = true;
+                }
                 s = s.Substring(index + 1, s.Length - index - 1);
             }
         }
