@@ -33,11 +33,13 @@ public class EnemyProjectile : MovingCollidableObject {
 				AudioManager.Instance.PlaySoundEffect( this.failSound );
 			}
 			ProjectileManager.RecycleProjectile(ProjectileType.Enemy, base.gameObject);
+			bPassThrough = true;
 		}
 		if(((other.GetComponent<PlayerCar>()))){
 			other.GetComponent<PlayerCar>().HitCar( 15 );
 			AudioManager.Instance.PlaySoundEffect( this.hitSound );
 			ProjectileManager.RecycleProjectile(ProjectileType.Enemy, base.gameObject);
+			bPassThrough = true;
 		}
 		// Sandbags stop the shot only while the player is not aiming; while aiming, the shot
 		// passes over them.
@@ -47,14 +49,15 @@ public class EnemyProjectile : MovingCollidableObject {
 			}else{
 				AudioManager.Instance.PlaySoundEffect( this.failSound );
 				ProjectileManager.RecycleProjectile(ProjectileType.Enemy, base.gameObject);
+				bPassThrough = true;
 			}
 		}
 		if(((((other.GetComponent<Projectile>()) || (other.GetComponent<RoadBandit>())) || (other.GetComponent<UIButton>())))){
 			bPassThrough = true;
 		}
 		// Anything not marked as pass-through ends the shot, except shootout bandits, so a shot
-		// can clear its own shooter. A single hit may recycle more than once when several checks
-		// match.
+		// can clear its own shooter. A hit already handled above is marked pass-through so it is
+		// not recycled again.
 		if(!bPassThrough && !(other.GetComponent<ShootoutBandit>())){
 			AudioManager.Instance.PlaySoundEffect( this.failSound );
 			ProjectileManager.RecycleProjectile(ProjectileType.Enemy, base.gameObject);
