@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Mini-game input: buttons and sticks press left or right, and Start or a mouse click toggles the
-/// pause menu.
+/// Mini-game input: buttons and sticks press left or right, Start toggles the pause menu, and a
+/// mouse click while paused closes it.
 /// </summary>
 public class FuckGamepadHandler : MonoBehaviour, IGamepadInputListener {
 	public FuckStats fuckStats;
@@ -115,8 +115,8 @@ public class FuckGamepadHandler : MonoBehaviour, IGamepadInputListener {
 			onMoveInput (persistentWeight);
 		}
 
-		// Clicking anywhere toggles pause, including clicks on the menu buttons.
-		if (Input.GetMouseButtonDown (0)) {
+		// Clicking anywhere while paused toggles pause, including clicks on the menu buttons.
+		if (Input.GetMouseButtonDown (0) && _isGameplayPaused) {
 			toggleGameplayPaused();
 		}
 	}
