@@ -347,6 +347,7 @@ public class GameManager : MonoBehaviour
 		{
 			 foreach ( Camera camera in Camera.allCameras )
             {
+                if ( camera != MainCamera ) continue;
                 camera.transform.localPosition = UnityEngine.Random.insideUnitSphere * shakeAmount;
             }
             // Shake counts down in seconds scaled by decreaseFactor. For example, a shake of 1
