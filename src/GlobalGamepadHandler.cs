@@ -73,6 +73,8 @@ public class GlobalGamepadHandler : MonoBehaviour, IGamepadInputListener
         if (_instance != null)
         {
             Debug.LogError("Another instance already exists! Killing ourselves!");
+            enabled = false;
+            Destroy(gameObject);
             return;    
         }   
         _instance = this;
