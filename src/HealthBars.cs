@@ -84,11 +84,12 @@ public class HealthBars : MonoBehaviour {
 			if (Stats.bTutorial)
 			{
 				// In the tutorial only slots 0 and 1 are used, so bars, icons and text for slots 2
-				// to 4 are hidden before the loops below fill them.
+				// to 4 are hidden, and the health loop below skips them.
 				for (int index = 2; index < 5; index++)
 				{
 					healthBar[index].gameObject.SetActive(false);
 					healthBarBack[index].gameObject.SetActive(false);
+					radBar[index].gameObject.SetActive(false);
 					statusIcon[index].gameObject.SetActive(false);
 					StatusText[index].gameObject.SetActive(false);	
 				}
@@ -98,7 +99,7 @@ public class HealthBars : MonoBehaviour {
 	  		// change the health bar size
 		  	for (int x = 0; x < healthBar.Length; x++)
 		  	{
-				if (Stats.players[x] != null)
+				if (Stats.players[x] != null && (!Stats.bTutorial || x < 2))
 				{
 					if (Stats.players[x].condition == eCondition.Sick)
 						healthBar[x].PlayAnim(1);
