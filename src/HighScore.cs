@@ -513,9 +513,9 @@ public class HighScore : MonoBehaviour
 		int startIndex, range;
 		leaderboardData.GetRange( out startIndex, out range );
 
-		// Moves 10 when more than 10 rows lie past the start; otherwise the total rounded down to
-		// a whole page, e.g. total 57 with range 10 gives 50, which the Min then caps at 10.
-		int maxMovement = totalLeaderboardCount > ( startIndex + 10 ) ? 10 : ( totalLeaderboardCount / range ) * range;
+		// Moves 10 when more than 10 rows lie past the start; otherwise the rows left rounded down
+		// to a whole page, e.g. total 57 from start 51 with range 10 gives 0.
+		int maxMovement = totalLeaderboardCount > ( startIndex + 10 ) ? 10 : ( ( totalLeaderboardCount - startIndex ) / range ) * range;
 		int movement = Mathf.Min( 10, maxMovement );
 		Debug.Log( "move : " + movement );
 		leaderboardData.MoveRange( movement );
@@ -529,7 +529,7 @@ public class HighScore : MonoBehaviour
 		int startIndex, range;
 		leaderboardData.GetRange( out startIndex, out range );
 
-		int maxMovement = totalLeaderboardCount > ( startIndex + 100 ) ? 100 : ( totalLeaderboardCount / range ) * range;
+		int maxMovement = totalLeaderboardCount > ( startIndex + 100 ) ? 100 : ( ( totalLeaderboardCount - startIndex ) / range ) * range;
 		int movement = Mathf.Min( 100, maxMovement );
 		Debug.Log( "move: " + movement );
 		leaderboardData.MoveRange( movement );
