@@ -400,7 +400,8 @@ public class LevelManager : MonoBehaviour {
 			}
 			else
 			{
-				_Inst.defendPosition.gameObject.SetActive(false);
+				if(_Inst.defendPosition != null)
+					_Inst.defendPosition.gameObject.SetActive(false);
 				_Inst.finishCombatScreen.LoseTutorial();
 			}
 		}
@@ -608,7 +609,8 @@ public class LevelManager : MonoBehaviour {
 				else
 				{
 					foreach(PartyMember p in Stats.players)
-						p.ChangeHealth(_Inst.DamageDone);
+						if(p != null)
+							p.ChangeHealth(_Inst.DamageDone);
 
 					Stats.Save(true, true);
 

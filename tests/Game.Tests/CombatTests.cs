@@ -104,6 +104,36 @@ namespace Game.Tests
 			Assert.Empty(Engine.Exceptions);
 		}
 
+		[Fact]
+		public void AZombieThatReachesThePlayerInTheTutorialsTravelFightEndsTheTutorial()
+		{
+			StartGame();
+			Stats.bTutorial = true;
+			Stats.TutorialState = 81;
+			LevelManager level = StartCombat(Stats.CombatTemplate.TutorialTravelTemplate());
+			level.ObstacleTypes = new List<GameObject> { Engine.Prefab("Wreck") };
+			level.ObstacleTypes[0].AddComponent<BoxCollider>();
+			level.ObstacleTypes[0].AddComponent<Obstacle>();
+			level.tutorialGoalPrefab = Engine.Prefab("TutorialGoal");
+			level.tutorialGoalPrefab.AddComponent<BoxCollider>();
+			level.tutorialGoalPrefab.AddComponent<PackedSprite>();
+			level.tutorialGoalPrefab.AddComponent<TravelGoal>();
+			level.rightArrowPrefab = Engine.Prefab("RightArrows");
+			level.tutorialDude = Engine.Prefab("TutorialDude");
+			level.tutorialDude.AddComponent<BoxCollider>();
+			level.tutorialDude.AddComponent<Rigidbody>();
+			level.tutorialDude.AddComponent<PackedSprite>();
+			level.tutorialDude.AddComponent<TutorialDude>();
+			Engine.Run(2);
+			level.SpawnEnemies(1);
+
+			level._Player.SendMessage("OnCollisionEnter", new Collision { collider = Object.FindObjectOfType<Zombie>().GetComponent<Collider>() });
+
+			Assert.False(Stats.bTutorial);
+			Assert.Equal(0, Stats.TutorialState);
+			Assert.Empty(Engine.Exceptions);
+		}
+
 		[Theory]
 		[InlineData(eGunType.Rifle, 1, 1)]
 		[InlineData(eGunType.Pistol, 4, 1)]
