@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Map : MonoBehaviour
 {
@@ -6,6 +7,7 @@ public class Map : MonoBehaviour
 	
 	public PackedSprite map;
 	public GameObject PixelLinePrefab;
+	private List<GameObject> lines = new List<GameObject>();
 	
 	protected void OnDestroy()
 	{
@@ -14,6 +16,9 @@ public class Map : MonoBehaviour
 	
 	void OnEnable()
 	{
+		foreach (GameObject old in lines)
+			Destroy(old);
+		lines.Clear();
 		// Hides every icon under each map region before showing only the visited ones.
 		foreach (Transform t in map.transform)
 		{
@@ -35,6 +40,7 @@ public class Map : MonoBehaviour
 			if (x != 0)
 			{
 				GameObject line = Instantiate(PixelLinePrefab) as GameObject;
+				lines.Add(line);
 				line.transform.parent = map.transform;
 				line.transform.localPosition = Vector3.zero;
 				StartCoroutine(line.GetComponent<PixelLine>().Init(GPS.Instance.GetLandmark(Stats.VisitedLandmarks[x - 1]).lilMapIcon, GPS.Instance.GetLandmark(Stats.VisitedLandmarks[x]).lilMapIcon));
@@ -45,6 +51,7 @@ public class Map : MonoBehaviour
 		if (Stats.VisitedLandmarks.Count > 0)
 		{
 			GameObject newLine = Instantiate(PixelLinePrefab) as GameObject;
+			lines.Add(newLine);
 			newLine.transform.parent = map.transform;
 			newLine.transform.localPosition = Vector3.zero;
 			StartCoroutine(newLine.GetComponent<PixelLine>().Init(GPS.Instance.GetLandmark(Stats.VisitedLandmarks[Stats.VisitedLandmarks.Count - 1]).lilMapIcon, Stats.CurrentDestination.lilMapIcon));
