@@ -28,7 +28,7 @@ public class MercPanel : MonoBehaviour
 	/// </summary>
 	public void Agree()
 	{
-		Stats.GiveResource(eResource.Money, -20f, true);
+		Stats.GiveResource(eResource.Money, -50f, true);
 		GameManager.TimePopup(4, eTimeChange.City);
 		waitingOnTimePopup = true;
 	}

@@ -350,7 +350,7 @@ namespace Game.Tests
 			Engine.Step();
 
 			merc.agreeButton.Click();
-			Assert.Equal(40, Stats.Money);
+			Assert.Equal(10, Stats.Money);
 			Engine.Run(700);
 
 			Assert.Equal(12, Stats.Time);
