@@ -208,11 +208,11 @@ public class NamingSkipTutorial : MonoBehaviour
         {
             if (EndlessModifiers.Instance.FindModifier("Infected Party").bOn)
             {
-                // Runs over all of Stats.players with no null check, so every entry must exist
-                // when Infected Party is on.
+                // Runs over all of Stats.players, skipping entries for slots that were not created.
                 foreach (PartyMember pm in Stats.players)
                 {
-                    pm.Infect(true);
+                    if (pm != null)
+                        pm.Infect(true);
                 }
             }
             if (EndlessModifiers.Instance.FindModifier("Baby On Board").bOn)
@@ -222,10 +222,10 @@ public class NamingSkipTutorial : MonoBehaviour
             // Lone Protagonist kills slots 1 to 4 after creation, leaving only the leader alive.
             if (EndlessModifiers.Instance.FindModifier("Lone Protagonist").bOn)
             {
-                Stats.players[1].Kill();
-                Stats.players[2].Kill();
-                Stats.players[3].Kill();
-                Stats.players[4].Kill();
+                if (Stats.players[1] != null) Stats.players[1].Kill();
+                if (Stats.players[2] != null) Stats.players[2].Kill();
+                if (Stats.players[3] != null) Stats.players[3].Kill();
+                if (Stats.players[4] != null) Stats.players[4].Kill();
             }
             // Endless runs start with no tutorial and zero distance, saved before leaving the
             // screen.
