@@ -103,21 +103,31 @@ public class OuyaGamepadHandler : MonoBehaviour, IGamepadInputDispatcher
 					currentDpadStates[ouyaKeyCode] = (inputEvent.getKeyAction() == OuyaSDK.InputAction.KeyDown) ? true : false;
 					break;
 				default:
-					// This call throws a NullReferenceException if nothing has subscribed to
-					// button events yet.
-					this.onGamepadButtonEvent(
-						OuyaGamepadHandler.mapOuyaKeyCodeToGamepadButtonEnum(inputEvent.getKeyCode()),
-						OuyaGamepadHandler.mapOuyaKeyActionToGamepadButtonEventEnum(inputEvent.getKeyAction()),
-						OuyaGamepadHandler.GAMEPAD_TYPE_ID,
-						OuyaGamepadHandler.mapOuyaPlayerToGamepadIndex(inputEvent.getPlayer()));
+					// Nothing is sent while no one has subscribed to button events.
+					if(this.onGamepadButtonEvent != null)
+					{
+						this.onGamepadButtonEvent(
+							OuyaGamepadHandler.mapOuyaKeyCodeToGamepadButtonEnum(inputEvent.getKeyCode()),
+							OuyaGamepadHandler.mapOuyaKeyActionToGamepadButtonEventEnum(inputEvent.getKeyAction()),
+							OuyaGamepadHandler.GAMEPAD_TYPE_ID,
+							OuyaGamepadHandler.mapOuyaPlayerToGamepadIndex(inputEvent.getPlayer()));
+					}
 					break;
 				}
 			}
 		};
 		OuyaSDK.registerInputButtonListener(this.anyButtonListener);
-		// The same button can come in both through this listener and through the OUYA SDK listener
-		// above, so non-d-pad buttons may be reported twice.
-		OuyaInputManager.OuyaButtonEvent.addButtonEventListener(ButtonEventHandlerImpl);
+		// Non-d-pad buttons come in through the OUYA SDK listener above, so only d-pad buttons are
+		// forwarded from this listener.
+		OuyaInputManager.OuyaButtonEvent.addButtonEventListener(forwardDpadButtonEvent);
+	}
+
+	private void forwardDpadButtonEvent( OuyaSDK.OuyaPlayer player, OuyaSDK.KeyEnum button, OuyaSDK.InputAction buttonState )
+	{
+		if(currentDpadStates.ContainsKey(button))
+		{
+			ButtonEventHandlerImpl(player, button, buttonState);
+		}
 	}
 
 	/// <summary>
