@@ -392,7 +392,9 @@ public class PointOfInterest : MonoBehaviour {
 				this.index = POIinfo.Instance.GetPOIIndex(this.strItems[1]);
 				this.currentPOI = POIinfo.Instance.POIList[this.index];
 				this.strItems.RemoveRange(0, 2);
+				List<string> remaining = new List<string>(this.strItems);
 				this.PopulateScrollList();
+				this.strItems = remaining;
 			}
 			else if(this.strItems[0] == "ReturnTo") {
 				if(this.resource != eResource.Random) {
