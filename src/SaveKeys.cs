@@ -149,7 +149,7 @@ public class SaveKeys
 	/// </summary>
 	public const string MODIFIERS = "Modifiers";
 
-	private Dictionary<string, ReconcileBehaviour> saveKeyCloudBehaviors = new Dictionary<string, ReconcileBehaviour>();
+	private static Dictionary<string, ReconcileBehaviour> saveKeyCloudBehaviors = new Dictionary<string, ReconcileBehaviour>();
 
 	/// <summary>
 	/// Builds the key-to-behaviour table by reflecting over this class's constants, so adding a new
@@ -205,5 +205,6 @@ public class SaveKeys
 				dictionary.Add(list[j], behaviour);
 			}
 		}
+		saveKeyCloudBehaviors = dictionary;
 	}
 }
