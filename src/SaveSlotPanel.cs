@@ -53,9 +53,8 @@ public class SaveSlotPanel : MonoBehaviour
                 Stats.SerializeString("EndlessProgress" + i, ref endlessString, false);
 
                 SaveSlotInstance saveSlot = new SaveSlotInstance(statsSerializationStr, endlessString);
-                // A slot whose leader is dead or still in the tutorial is shown as "New Game" and
-                // cannot be deleted.
-                if (saveSlot.players[0].health > 0 && !saveSlot.bTutorial)
+                // A slot whose leader is dead is shown as "New Game" and cannot be deleted.
+                if (saveSlot.players[0].health > 0)
                 {
                     saveSlotButtons[i].Text = saveSlot.GetPreviewString();
                     deleteButtons[i].gameObject.SetActive(true);

@@ -29,6 +29,7 @@ namespace Game.Tests
 			if (Directory.Exists(DataPath)) Directory.Delete(DataPath, true);
 			Application.persistentDataPath = DataPath;
 			WelmeRa.SaveSystem.WipeSaveData();
+			Stats.bTutorial = false;
 		}
 
 		public void Dispose()

@@ -50,22 +50,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheSlotListPreviewsALiveRunAndOffersNewGameForEmptyTutorialAndDeadSlots()
+		public void TheSlotListPreviewsLiveAndTutorialRunsOffersNewGameForEmptyAndDeadSlotsAndResumesATutorial()
 		{
 			StartGame();
 			SaveRun(0, "Ada", 80, false);
+			Stats.TutorialState = 3;
 			SaveRun(1, "Bo", 80, true);
 			SaveRun(2, "Cy", 0, false);
 
 			SaveSlotPanel panel = SlotPanel();
 
 			Assert.Equal("Ada\nCampaign Mode\nNormal\n640 miles", panel.saveSlotButtons[0].Text);
+			Assert.Equal("Bo\nCampaign Mode\nNormal\n640 miles", panel.saveSlotButtons[1].Text);
 			Assert.True(panel.deleteButtons[0].gameObject.activeSelf);
-			for (int i = 1; i < 4; i++)
+			Assert.True(panel.deleteButtons[1].gameObject.activeSelf);
+			for (int i = 2; i < 4; i++)
 			{
 				Assert.Equal("New Game", panel.saveSlotButtons[i].Text);
 				Assert.False(panel.deleteButtons[i].gameObject.activeSelf);
 			}
+
+			panel.saveSlotButtons[1].Click();
+			Engine.Step();
+			Assert.Equal("Bo", Stats.players[0].playerName);
+			Assert.Equal(1, Stats.TutorialState);
+			Assert.True(panel.nextPanel.activeSelf);
 			Assert.Empty(Engine.Exceptions);
 		}
 
