@@ -68,6 +68,10 @@ public class Shootout : MonoBehaviour
 	{
 		foreach (GameObject bandit in bandits)
 		{
+			if (bandit == null)
+			{
+				continue;
+			}
 			bandit.GetComponent<ShootoutBandit>().player = target;
 		}
 	}
