@@ -34,6 +34,7 @@ public class ShootoutBandit : CollidableObject
 	void Awake()
 	{
 		lastShot = GameManager.GameTime;		
+		aimTiming = 6.5f - Mathf.Min(4, Stats.Difficulty);
 		// Random crouch wait of 2 to 4 s staggers bandits so they do not all fire together.
 		shootTiming = Random.Range(2.0f, 4.0f);
 	}
