@@ -2101,11 +2101,11 @@ public class Stats : MonoBehaviour
     public static void LogCarStatus(string BaseTypeString, string DetailString)
     {
         AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "Car", "Health", CarHealth);
-        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "FrontCarPart", FrontCarPart.name);
-        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "TopCarPart", TopCarPart.name);
-        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "BottomCarPart", BottomCarPart.name);
-        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "BackCarPart", BackCarPart.name);
-        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "MiscCarPart", MiscCarPart.name);
+        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "FrontCarPart", (FrontCarPart != null ? FrontCarPart.name : "None"));
+        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "TopCarPart", (TopCarPart != null ? TopCarPart.name : "None"));
+        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "BottomCarPart", (BottomCarPart != null ? BottomCarPart.name : "None"));
+        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "BackCarPart", (BackCarPart != null ? BackCarPart.name : "None"));
+        AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "MiscCarPart", (MiscCarPart != null ? MiscCarPart.name : "None"));
         AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "HasTire", (HasTire ? "Yes" : "No"));
         AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "HasBattery", (HasBattery ? "Yes" : "No"));
         AnalyticsHelper.LogEvent(BaseTypeString, DetailString, "HasMuffler", (HasMuffler ? "Yes" : "No"));
