@@ -101,8 +101,10 @@ public class StealthBandit : MovingCollidableObject {
 		// or flash.
 		StopAllCoroutines();
 		if (bIsDead) return;
-		if (bPickupGot && pickup != null)
+		if (bPickupGot && pickup != null) {
 			pickup.gameObject.SetActive(true);
+			if (pickup.transform.parent == transform) pickup.transform.parent = null;
+		}
 		bIsDead = true;
 		GetComponent<PackedSprite>().PlayAnim("Shot");
 		AudioManager.Instance.PlaySoundEffect(deathSound);
@@ -139,13 +141,13 @@ public class StealthBandit : MovingCollidableObject {
 				}
 			}
 			else {
-				if (bPickupLost || bPickupGot) {
-					// With a pickup held or lost, the target is refreshed from the pickup each
-					// step, or StartPos once it is gone.
+				if (bPickupLost) {
+					// With the pickup lost, the target is refreshed from the pickup each
+					// step, or StartPos once it is gone; a held pickup keeps the edge target.
 					if (pickup) MoveTarget = pickup.transform.position - Vector3.left * LevelManager.GetScreenWidth();
 					else MoveTarget = StartPos;
 				}
-				else CheckLost();
+				else if (!bPickupGot) CheckLost();
 			}
 
 			UpdateBasePosition();
