@@ -419,7 +419,7 @@ public class TravelChoicePanel : MonoBehaviour
         Market.Save(false);
         _menuPanelManager.BringIn(_partyPanel);
         _mainPanelManager.BringIn(_roadPanel);
-        if (Stats.VisitedLandmarks.Count < 1)
+        if (Stats.VisitedLandmarks.Count > 1)
         {
             int rand = Random.Range(0, 6);
             switch (rand)
