@@ -59,8 +59,7 @@ public class TutorialDude : MovingCollidableObject
 
 	/// <summary>
 	/// Picks the first live zombie that differs from the last target, falling back to the last live
-	/// one found, so repeated shots spread across zombies. With no live zombie, target stays null
-	/// and the position read below throws.
+	/// one found, so repeated shots spread across zombies. With no live zombie, nothing is fired.
 	/// </summary>
 	public void FireAtZombie()
 	{
@@ -75,6 +74,7 @@ public class TutorialDude : MovingCollidableObject
 			}
 		}
 
+		if(target == null) return;
 		lastTarget = target;
 		// Aims 30 units below the zombie's origin.
 		Vector3 targetOffset = new Vector3(target.transform.position.x, target.transform.position.y - 30, target.transform.position.z);
