@@ -62,12 +62,13 @@ public class TweenFloat : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike CountUp, percent is not reset here. The clock restarts all the same.
+    /// Unlike CountUp, percent is not reset here. The clock is offset so growth continues from the
+    /// current percent.
     /// </summary>
     public void CountUpRelative(float inTime)
     {
         time = inTime;
-        startTime = GameManager.GameTime;
+        startTime = GameManager.GameTime - percent * inTime;
 
         bGrowing = true;
         bShrinking = false;
@@ -86,7 +87,7 @@ public class TweenFloat : MonoBehaviour
     public void CountDownRelative(float inTime)
     {
         time = inTime;
-        startTime = GameManager.GameTime;
+        startTime = GameManager.GameTime - (1.0f - percent) * inTime;
 
         bShrinking = true;
         bGrowing = false;
