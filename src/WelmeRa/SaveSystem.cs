@@ -89,9 +89,10 @@ namespace WelmeRa
             try
             {
                 // The older edition's folder is derived by stripping the edition suffix from this
-                // app's data path; if the path lacks it, the lookup points back at this app's own
-                // folder.
-                ReallyOldFileName = System.IO.Path.Combine( UnityEngine.Application.persistentDataPath.Replace( "Organ Trail Complete Edition", "Organ Trail" ), "PlayerPrefs" );
+                // app's data path; if the path lacks it, there is no older folder to search.
+                string oldDataPath = UnityEngine.Application.persistentDataPath.Replace( "Organ Trail Complete Edition", "Organ Trail" );
+                if ( oldDataPath != UnityEngine.Application.persistentDataPath )
+                    ReallyOldFileName = System.IO.Path.Combine( oldDataPath, "PlayerPrefs" );
             } 
             catch ( Exception ) {}
 			
@@ -99,10 +100,10 @@ namespace WelmeRa
 
 			string fileToUse = OldFileName;
 			
-			if ( !File.Exists( fileToUse ) )
+			if ( !File.Exists( fileToUse ) && ReallyOldFileName != string.Empty )
 				fileToUse = ReallyOldFileName + "2.txt";
 			
-			if ( !File.Exists( fileToUse ) )
+			if ( !File.Exists( fileToUse ) && ReallyOldFileName != string.Empty )
 				fileToUse = ReallyOldFileName + "1.txt";
 			
 			if ( File.Exists( fileToUse ) )
@@ -418,7 +419,7 @@ namespace WelmeRa
 			if ( File.Exists( GetCurrentFileName() ) )
 			{
 				reader = new StreamReader( GetCurrentFileName() );
-				serializedInput = reader.ReadLine();
+				serializedInput = reader.ReadLine() ?? string.Empty;
 				
 				string[] split = serializedInput.Split( new string[] { " ; " }, StringSplitOptions.None );
 				
@@ -439,7 +440,7 @@ namespace WelmeRa
 			if ( File.Exists( GetCurrentFileName() ) )
 			{
 				reader = new StreamReader( GetCurrentFileName() );
-				serializedInput = reader.ReadLine();
+				serializedInput = reader.ReadLine() ?? string.Empty;
 
 				string[] split = serializedInput.Split( new string[] { " ; " }, StringSplitOptions.None );
 				
