@@ -15,9 +15,8 @@ public class ZGUILayout {
         // width is 960-20=940.
         float areaWidth = Screen.width / scale - (buffer * 2);
         float areaHeight = Screen.height / scale - (buffer * 2);
-        // Position uses raw screen size, so the area is centred in pixels rather than in scaled
-        // units.
-        GUILayout.BeginArea(new Rect((Screen.width - areaWidth) / 2, (Screen.height - areaHeight) / 2, areaWidth, areaHeight));
+        // Position uses the scaled screen size, so the area is centred in scaled units.
+        GUILayout.BeginArea(new Rect((Screen.width / scale - areaWidth) / 2, (Screen.height / scale - areaHeight) / 2, areaWidth, areaHeight));
         GUILayout.BeginHorizontal();
         GUILayout.FlexibleSpace();
         GUILayout.BeginVertical();
