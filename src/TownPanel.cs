@@ -126,8 +126,8 @@ public class TownPanel : MonoBehaviour
     {
         this.images.SetActive(true);
         this.storedDisplay = new bool[24];
-        int num;
-        int num2;
+        int propsLeft;
+        int peopleLeft;
         if (GPS.Instance.IsCity())
         {
             this.city.SetActive(true);
@@ -138,8 +138,8 @@ public class TownPanel : MonoBehaviour
             this.storedDisplay[2] = false;
             // Int Range excludes the top. A city gets 6-10 props and 4-6 people, other stops get
             // 2-6 props and 1-3 people.
-            num = UnityEngine.Random.Range(6, 11);
-            num2 = UnityEngine.Random.Range(4, 7);
+            propsLeft = UnityEngine.Random.Range(6, 11);
+            peopleLeft = UnityEngine.Random.Range(4, 7);
         }
         else
         {
@@ -156,8 +156,8 @@ public class TownPanel : MonoBehaviour
                 this.forest.SetActive(false);
                 this.storedDisplay[1] = false;
             }
-            num = UnityEngine.Random.Range(2, 7);
-            num2 = UnityEngine.Random.Range(1, 4);
+            propsLeft = UnityEngine.Random.Range(2, 7);
+            peopleLeft = UnityEngine.Random.Range(1, 4);
         }
         this.wall.SetActive(true);
         this.storedDisplay[3] = true;
@@ -168,13 +168,13 @@ public class TownPanel : MonoBehaviour
         // Must run before the person loop. There are ten prop slots and at most ten draws, so
         // every draw finally finds a free slot. If people ran first, person4 and person5 could
         // pre-fill slots 14 and 11, and a ten-prop draw would never finish.
-        while (num > 0)
+        while (propsLeft > 0)
         {
             // Draws 1-10, mapped to slots 6-15. A taken slot is redrawn without counting.
-            int num3 = UnityEngine.Random.Range(1, 11);
-            if (!this.storedDisplay[5 + num3])
+            int propDraw = UnityEngine.Random.Range(1, 11);
+            if (!this.storedDisplay[5 + propDraw])
             {
-                switch (5 + num3)
+                switch (5 + propDraw)
                 {
                     case 6:
                         this.tire.SetActive(true);
@@ -213,18 +213,18 @@ public class TownPanel : MonoBehaviour
                         this.vespa.SetActive(true);
                         break;
                 }
-                this.storedDisplay[5 + num3] = true;
-                num--;
+                this.storedDisplay[5 + propDraw] = true;
+                propsLeft--;
             }
         }
-        while (num2 > 0)
+        while (peopleLeft > 0)
         {
             // Draws 1-6, mapped to slots 18-23. There are six slots for at most six people, so the
             // loop always ends.
-            int num4 = UnityEngine.Random.Range(1, 7);
-            if (!this.storedDisplay[17 + num4])
+            int personDraw = UnityEngine.Random.Range(1, 7);
+            if (!this.storedDisplay[17 + personDraw])
             {
-                switch (17 + num4)
+                switch (17 + personDraw)
                 {
                     case 18:
                         this.person1.SetActive(true);
@@ -251,8 +251,8 @@ public class TownPanel : MonoBehaviour
                         this.person6.SetActive(true);
                         break;
                 }
-                this.storedDisplay[17 + num4] = true;
-                num2--;
+                this.storedDisplay[17 + personDraw] = true;
+                peopleLeft--;
             }
         }
         // Hides what the last stop's roll showed and this one did not.
