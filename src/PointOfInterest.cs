@@ -254,9 +254,9 @@ public class PointOfInterest : MonoBehaviour {
 		string text = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
 		while(text.Contains("_")) {
-			int num = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, num));
-			text = text.Substring(num + 1, text.Length - num - 1);
+			int separator = text.IndexOf("_");
+			this.strItems.Add(text.Substring(0, separator));
+			text = text.Substring(separator + 1, text.Length - separator - 1);
 		}
 		this.strItems.Add(text);
 		while(this.strItems.Count > 0) {
@@ -285,9 +285,9 @@ public class PointOfInterest : MonoBehaviour {
 		string text = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
 		while(text.Contains("_")) {
-			int num = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, num));
-			text = text.Substring(num + 1, text.Length - num - 1);
+			int separator = text.IndexOf("_");
+			this.strItems.Add(text.Substring(0, separator));
+			text = text.Substring(separator + 1, text.Length - separator - 1);
 		}
 		this.strItems.Add(text);
 		while(this.strItems.Count > 0) {
@@ -373,12 +373,12 @@ public class PointOfInterest : MonoBehaviour {
 	public void Choice(int i) {
 		string text = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
-		int num;
+		int separator;
 		while(text.Contains("_")) {
 			Debug.Log(text);
-			num = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, num));
-			text = text.Substring(num + 1, text.Length - num - 1);
+			separator = text.IndexOf("_");
+			this.strItems.Add(text.Substring(0, separator));
+			text = text.Substring(separator + 1, text.Length - separator - 1);
 		}
 		this.strItems.Add(text);
 		while(this.strItems.Count > 0) {
@@ -457,9 +457,9 @@ public class PointOfInterest : MonoBehaviour {
 						break;
 				}
 				if(this.strItems[2].Contains(",")) {
-					num = this.strItems[2].IndexOf(",");
-					string left = this.strItems[2].Substring(0, num);
-					string right = this.strItems[2].Substring(num + 1, this.strItems[2].Length - num - 1);
+					separator = this.strItems[2].IndexOf(",");
+					string left = this.strItems[2].Substring(0, separator);
+					string right = this.strItems[2].Substring(separator + 1, this.strItems[2].Length - separator - 1);
 					this.amount = UnityEngine.Random.Range(int.Parse(left), int.Parse(right) + 1);
 				}
 				else {
@@ -473,28 +473,28 @@ public class PointOfInterest : MonoBehaviour {
 				this.strItems.RemoveRange(0, 3);
 			}
 			else if(this.strItems[0] == "Player") {
-				bool flag = false;
+				bool bAll = false;
 				// "%" keeps the player already stored (or picks one), a number selects that slot,
 				// "All" applies to every member.
 				if(this.strItems[1] != "%" && this.strItems[1] != "All") {
 					this.player = Stats.players[int.Parse(this.strItems[1])];
 				}
 				else if(this.strItems[1] == "All") {
-					flag = true;
+					bAll = true;
 				}
 				if(this.strItems[1] == "%" && this.player == null) {
 					this.player = Stats.RandomPartyMember(ref Stats.players[0]);
 				}
-				if(flag) {
+				if(bAll) {
 					if(this.strItems[2] == "Health") {
-						foreach(PartyMember current2 in Stats.players) {
-							current2.ChangeHealth(int.Parse(this.strItems[3]));
+						foreach(PartyMember member in Stats.players) {
+							member.ChangeHealth(int.Parse(this.strItems[3]));
 						}
 						this.strItems.RemoveRange(0, 4);
 					}
 					else if(this.strItems[2] == "Kill") {
-						foreach(PartyMember current3 in Stats.players) {
-							current3.Kill();
+						foreach(PartyMember member in Stats.players) {
+							member.Kill();
 						}
 						this.strItems.RemoveRange(0, 3);
 					}
@@ -518,9 +518,9 @@ public class PointOfInterest : MonoBehaviour {
 			else if(this.strItems[0] == "Car") {
 				if(this.strItems[1] == "Health") {
 					if(this.strItems[2].Contains(",")) {
-						num = this.strItems[2].IndexOf(",");
-						string left = this.strItems[2].Substring(0, num);
-						string right = this.strItems[2].Substring(num + 1, this.strItems[2].Length - num - 1);
+						separator = this.strItems[2].IndexOf(",");
+						string left = this.strItems[2].Substring(0, separator);
+						string right = this.strItems[2].Substring(separator + 1, this.strItems[2].Length - separator - 1);
 						this.amount = UnityEngine.Random.Range(int.Parse(left), int.Parse(right) + 1);
 					}
 					else {
