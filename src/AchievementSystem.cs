@@ -200,7 +200,7 @@ public class AchievementSystem
 			}
 			Stats.SerializeString("AchievementsOffline", ref value, true);
 		}
-		string[] array = value.Split(new char[]
+		string[] entries = value.Split(new char[]
 		{
 			';'
 		});
@@ -209,12 +209,12 @@ public class AchievementSystem
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 			// The trailing ';' leaves an empty last element, so only Length-1 entries hold data;
 			// any missing entries are set to 0.
-			if (i < array.Length - 1)
+			if (i < entries.Length - 1)
 			{
-				int num;
-				if (int.TryParse(array[i], out num))
+				int savedProgress;
+				if (int.TryParse(entries[i], out savedProgress))
 				{
-					this.achievementProgress[key] = num;
+					this.achievementProgress[key] = savedProgress;
 				}
 				else
 				{
@@ -224,7 +224,7 @@ public class AchievementSystem
 						"Achievement string has bad data! ",
 						key,
 						" value ",
-						array[i]
+						entries[i]
 					}));
 				}
 			}
@@ -243,16 +243,16 @@ public class AchievementSystem
 	public static Dictionary<AchievementManager.EAchievementNames, int> DeserializeAchievements(string achievementStr)
 	{
 		Dictionary<AchievementManager.EAchievementNames, int> dictionary = new Dictionary<AchievementManager.EAchievementNames, int>();
-		string[] array = achievementStr.Split(new char[]
+		string[] entries = achievementStr.Split(new char[]
 		{
 			';'
 		});
 		// Length-1 skips the empty element after the final ';'.
-		for (int i = 0; i < array.Length - 1; i++)
+		for (int i = 0; i < entries.Length - 1; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 			int value;
-			if (int.TryParse(array[i], out value))
+			if (int.TryParse(entries[i], out value))
 			{
 				dictionary.Add(key, value);
 			}
@@ -265,25 +265,25 @@ public class AchievementSystem
 	/// </summary>
 	public static string SerializeAchievementData(Dictionary<AchievementManager.EAchievementNames, int> achievementTable)
 	{
-		string text = string.Empty;
+		string serialized = string.Empty;
 		for (int i = 0; i < 28; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
-			text = text + achievementTable[key].ToString() + ";";
+			serialized = serialized + achievementTable[key].ToString() + ";";
 		}
-		return text;
+		return serialized;
 	}
 
 	private string ConstructAchievementString()
 	{
-		string text = string.Empty;
+		string serialized = string.Empty;
 		for (int i = 0; i < 28; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
-			int num = this.achievementProgress[key];
-			text = text + num.ToString() + ";";
+			int progress = this.achievementProgress[key];
+			serialized = serialized + progress.ToString() + ";";
 		}
-		return text;
+		return serialized;
 	}
 
 	/// <summary>
@@ -335,8 +335,8 @@ public class AchievementSystem
 		{
 			OrganTrailAchievement achievementData = this.GetAchievementData(achievementNameForPlatformID);
 			int progress = this.GetProgress(achievementData.achievement);
-			float num = (float)progress / (float)achievementData.unlockValue;
-			if (PercentCompleted > num)
+			float localPercent = (float)progress / (float)achievementData.unlockValue;
+			if (PercentCompleted > localPercent)
 			{
 				// The cast truncates, so the fraction may round down to a count below the server's
 				// figure.
@@ -345,7 +345,7 @@ public class AchievementSystem
 				Stats.SerializeString("AchievementsOffline", ref value, true);
 				return;
 			}
-			if (PercentCompleted < num)
+			if (PercentCompleted < localPercent)
 			{
 				Platform.UpdateAchievementProgress(achievementData, progress);
 			}
@@ -357,17 +357,17 @@ public class AchievementSystem
 		OrganTrailAchievement achievementData = this.GetAchievementData(achievement);
 		if (achievementData != this.ERROR)
 		{
-			int num = this.achievementProgress[achievement];
+			int progress = this.achievementProgress[achievement];
 			// Progress stops at the unlock value, so the unlock call happens once, on the step
 			// that reaches it.
-			if (num < achievementData.unlockValue)
+			if (progress < achievementData.unlockValue)
 			{
-				num++;
-				if (num >= achievementData.unlockValue)
+				progress++;
+				if (progress >= achievementData.unlockValue)
 				{
 					Platform.UnlockAchievement(achievementData);
 				}
-				this.achievementProgress[achievement] = num;
+				this.achievementProgress[achievement] = progress;
 				string value = this.ConstructAchievementString();
 				// Each increment is saved at once.
 				Stats.SerializeString("AchievementsOffline", ref value, true);
@@ -413,14 +413,13 @@ public class AchievementSystem
 	/// </summary>
 	public string DumpProgressString()
 	{
-		string text = string.Empty;
+		string dump = string.Empty;
 		foreach (KeyValuePair<AchievementManager.EAchievementNames, int> keyValuePair in this.achievementProgress)
 		{
 			OrganTrailAchievement achievementData = this.GetAchievementData(keyValuePair.Key);
-			string text2 = text;
-			text = string.Concat(new object[]
+			dump = string.Concat(new object[]
 			{
-				text2,
+				dump,
 				keyValuePair.Key,
 				": ",
 				keyValuePair.Value,
@@ -429,6 +428,6 @@ public class AchievementSystem
 				"\n"
 			});
 		}
-		return text;
+		return dump;
 	}
 }
