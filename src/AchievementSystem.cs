@@ -190,9 +190,9 @@ public class AchievementSystem
 		Stats.SerializeString("AchievementsOffline", ref value, false);
 		if (string.IsNullOrEmpty(value))
 		{
-			// 28 must match the number of enum values the string stores; the loops below cast
-			// indices 0..27 to names.
-			for (int i = 0; i < 28; i++)
+			// The string stores one entry per achievement; the loops below cast the indices to
+			// names.
+			for (int i = 0; i < (int)AchievementManager.EAchievementNames.NumAchievements; i++)
 			{
 				AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 				this.achievementProgress[key] = 0;
@@ -204,7 +204,7 @@ public class AchievementSystem
 		{
 			';'
 		});
-		for (int i = 0; i < 28; i++)
+		for (int i = 0; i < (int)AchievementManager.EAchievementNames.NumAchievements; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 			// The trailing ';' leaves an empty last element, so only Length-1 entries hold data;
@@ -261,12 +261,12 @@ public class AchievementSystem
 	}
 
 	/// <summary>
-	/// The table must hold all 28 keys, or the indexer throws KeyNotFoundException.
+	/// The table must hold every achievement's key, or the indexer throws KeyNotFoundException.
 	/// </summary>
 	public static string SerializeAchievementData(Dictionary<AchievementManager.EAchievementNames, int> achievementTable)
 	{
 		string serialized = string.Empty;
-		for (int i = 0; i < 28; i++)
+		for (int i = 0; i < (int)AchievementManager.EAchievementNames.NumAchievements; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 			serialized = serialized + achievementTable[key].ToString() + ";";
@@ -277,7 +277,7 @@ public class AchievementSystem
 	private string ConstructAchievementString()
 	{
 		string serialized = string.Empty;
-		for (int i = 0; i < 28; i++)
+		for (int i = 0; i < (int)AchievementManager.EAchievementNames.NumAchievements; i++)
 		{
 			AchievementManager.EAchievementNames key = (AchievementManager.EAchievementNames)i;
 			int progress = this.achievementProgress[key];
@@ -291,7 +291,7 @@ public class AchievementSystem
 	/// </summary>
 	public OrganTrailAchievement GetAchievementData(AchievementManager.EAchievementNames name)
 	{
-		if ((int)name < 28 && this.achievements.ContainsKey(name))
+		if (name < AchievementManager.EAchievementNames.NumAchievements && this.achievements.ContainsKey(name))
 		{
 			return this.achievements[name];
 		}
