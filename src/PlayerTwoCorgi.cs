@@ -131,29 +131,29 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		// full speed on both axes. No moving while barking.
 		if (moveVector.sqrMagnitude > 0.25f && !bBark)
 		{
-			float num = 0f;
+			float stepY = 0f;
 			if (moveVector.y > 0f)
 			{
-				num = 1f;
+				stepY = 1f;
 			}
 			else if (moveVector.y < 0f)
 			{
-				num = -1f;
+				stepY = -1f;
 			}
-			float num2 = 0f;
+			float stepX = 0f;
 			if (moveVector.x > 0f)
 			{
-				num2 = 1f;
+				stepX = 1f;
 			}
 			else if (moveVector.x < 0f)
 			{
-				num2 = -1f;
+				stepX = -1f;
 			}
 			// The step is 25000 units per second per axis, scaled by frame time. For example, at a
 			// delta of 0.02 the target is 500 units away.
-			num2 *= 25000f * Time.deltaTime;
-			num *= 25000f * Time.deltaTime;
-			MoveTarget = base.transform.localPosition + new Vector3(num2, num, 0f);
+			stepX *= 25000f * Time.deltaTime;
+			stepY *= 25000f * Time.deltaTime;
+			MoveTarget = base.transform.localPosition + new Vector3(stepX, stepY, 0f);
 		}
 		else
 		{
@@ -175,7 +175,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		{
 			return;
 		}
-		bool flag = pickup != null || fuelPickup != null;
+		bool bCarrying = pickup != null || fuelPickup != null;
 		// The angle is shifted by 90 and wrapped into 0 to 360, so 0 is up. Each direction covers
 		// a 45 degree sector.
 		Dir -= 90f;
@@ -190,7 +190,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		{
 			if (Dir <= 22.5f)
 			{
-				if (!flag)
+				if (!bCarrying)
 				{
 					sprite.DoAnim("Up");
 				}
@@ -202,7 +202,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			}
 			else if (Dir <= 67.5f)
 			{
-				if (!flag)
+				if (!bCarrying)
 				{
 					sprite.DoAnim("UpRight");
 				}
@@ -214,7 +214,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			}
 			else if (Dir <= 112.5f)
 			{
-				if (!flag)
+				if (!bCarrying)
 				{
 					sprite.DoAnim("Right");
 				}
@@ -226,7 +226,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			}
 			else if (Dir <= 157.5f)
 			{
-				if (!flag)
+				if (!bCarrying)
 				{
 					sprite.DoAnim("DownRight");
 				}
@@ -238,7 +238,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			}
 			else
 			{
-				if (!flag)
+				if (!bCarrying)
 				{
 					sprite.DoAnim("Down");
 				}
@@ -251,7 +251,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		}
 		else if (Dir >= 337.5f)
 		{
-			if (!flag)
+			if (!bCarrying)
 			{
 				sprite.DoAnim("Up");
 			}
@@ -263,7 +263,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		}
 		else if (Dir >= 292.5f)
 		{
-			if (!flag)
+			if (!bCarrying)
 			{
 				sprite.DoAnim("UpRight");
 			}
@@ -275,7 +275,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		}
 		else if (Dir >= 247.5f)
 		{
-			if (!flag)
+			if (!bCarrying)
 			{
 				sprite.DoAnim("Right");
 			}
@@ -287,7 +287,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		}
 		else if (Dir >= 202.5f)
 		{
-			if (!flag)
+			if (!bCarrying)
 			{
 				sprite.DoAnim("DownRight");
 			}
@@ -299,7 +299,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		}
 		else
 		{
-			if (!flag)
+			if (!bCarrying)
 			{
 				sprite.DoAnim("Down");
 			}
@@ -351,8 +351,8 @@ public class PlayerTwoCorgi : MovingCollidableObject
 		{
 			// While carrying, the bark is muffled and uses the short cone colliders and Carry
 			// poses.
-			bool flag = pickup != null || fuelPickup != null;
-			if (!flag)
+			bool bCarrying = pickup != null || fuelPickup != null;
+			if (!bCarrying)
 			{
 				AudioManager.Instance.PlaySoundEffect(barkSound);
 			}
@@ -368,7 +368,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_Up:
 				barkSprite.transform.localPosition = new Vector3(0f, 47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, 90f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Side");
 					barkSideCollider.SetActive(true);
@@ -384,7 +384,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_UpRight:
 				barkSprite.transform.localPosition = new Vector3(47f, 47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Angle");
 					barkAngleCollider.SetActive(true);
@@ -400,7 +400,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_Right:
 				barkSprite.transform.localPosition = new Vector3(47f, 0f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, 0f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Side");
 					barkSideCollider.SetActive(true);
@@ -416,7 +416,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_DownRight:
 				barkSprite.transform.localPosition = new Vector3(47f, -47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, -90f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Angle");
 					barkAngleCollider.SetActive(true);
@@ -432,7 +432,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_Down:
 				barkSprite.transform.localPosition = new Vector3(0f, -47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, -90f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Side");
 					barkSideCollider.SetActive(true);
@@ -450,7 +450,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 				// the bark sprite, which is a child.
 				barkSprite.transform.localPosition = new Vector3(47f, -47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, -180f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Angle");
 					barkAngleCollider.SetActive(true);
@@ -466,7 +466,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_Left:
 				barkSprite.transform.localPosition = new Vector3(47f, 0f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, -180f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Side");
 					barkSideCollider.SetActive(true);
@@ -482,7 +482,7 @@ public class PlayerTwoCorgi : MovingCollidableObject
 			case FacingDirection.DIR_UpLeft:
 				barkSprite.transform.localPosition = new Vector3(47f, 47f, 0f);
 				barkSprite.transform.eulerAngles = new Vector3(0f, 0f, 90f);
-				if (!flag)
+				if (!bCarrying)
 				{
 					barkSprite.PlayAnim("Angle");
 					barkAngleCollider.SetActive(true);
