@@ -19,37 +19,37 @@ public class AchievementPanel : MonoBehaviour {
 	private void OnEnable() {
 		if(!this.bInitialized) {
 			this.cbList = new List<ChevyButton>();
-			int num = 0;
+			int index = 0;
 			for(int i = 0; i < 4; i++) {
 				for(int j = 0; j < 7; j++) {
 					// Columns are 141 apart from x -423 and rows go down from y 210, so the last
 					// cell is at (423, -213).
 					Vector3 position = new Vector3(this.startX + this.increment * j, this.startY - this.increment * i, -200f);
-					GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.buttonChevy, position, Quaternion.identity);
-					ChevyButton component = gameObject.GetComponent<ChevyButton>();
-					component.chevyID = num;
-					this.cbList.Add(component);
-					GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(this.chevySprites, position, Quaternion.identity);
-					gameObject2.GetComponent<PackedSprite>().PlayAnim(0);
-					gameObject2.GetComponent<PackedSprite>().SetCurFrame(Unlocks.Instance.List[num].frame);
-					gameObject2.transform.parent = gameObject.transform;
-					gameObject.transform.parent = this.chevyHolder.transform;
-					num++;
+					GameObject buttonObject = (GameObject)UnityEngine.Object.Instantiate(this.buttonChevy, position, Quaternion.identity);
+					ChevyButton chevyButton = buttonObject.GetComponent<ChevyButton>();
+					chevyButton.chevyID = index;
+					this.cbList.Add(chevyButton);
+					GameObject spriteObject = (GameObject)UnityEngine.Object.Instantiate(this.chevySprites, position, Quaternion.identity);
+					spriteObject.GetComponent<PackedSprite>().PlayAnim(0);
+					spriteObject.GetComponent<PackedSprite>().SetCurFrame(Unlocks.Instance.List[index].frame);
+					spriteObject.transform.parent = buttonObject.transform;
+					buttonObject.transform.parent = this.chevyHolder.transform;
+					index++;
 				}
 			}
 			this.bInitialized = true;
 		}
-		int num2 = 0;
+		int earnedCount = 0;
 		foreach(ChevyButton current in this.cbList) {
 			OrganTrailAchievement achievement = CoreStuff.Instance.GetAchievement(Unlocks.Instance.List[current.chevyID].AchID);
-			bool flag = Platform.IsAchievementUnlocked(achievement);
-			current.frame.SetActive(flag);
-			if(flag) {
-				num2++;
+			bool bUnlocked = Platform.IsAchievementUnlocked(achievement);
+			current.frame.SetActive(bUnlocked);
+			if(bUnlocked) {
+				earnedCount++;
 			}
 		}
 		// The 28 is the grid size, not the number of Unlocks entries.
-		this.earned.Text = "Earned: " + num2 + "/28";
+		this.earned.Text = "Earned: " + earnedCount + "/28";
 	}
 	
 	public void Done() {
