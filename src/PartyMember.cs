@@ -146,13 +146,13 @@ public class PartyMember
 		{
 			// Remembers whether the member was at or over 33 so that only crossing the threshold
 			// produces a message.
-			bool flag = this.radiation >= 33;
+			bool bWasSick = this.radiation >= 33;
 			this.radiation = Mathf.Clamp(this.radiation + amount, 0, 100);
-			if (!flag && this.radiation >= 33)
+			if (!bWasSick && this.radiation >= 33)
 			{
 				return this.playerName + " is getting radiation sickness.";
 			}
-			if (flag && this.radiation < 33)
+			if (bWasSick && this.radiation < 33)
 			{
 				return this.playerName + " no longer has radiation sickness.";
 			}

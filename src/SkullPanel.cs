@@ -29,10 +29,10 @@ public class SkullPanel : MonoBehaviour
 			overlays[i].gameObject.SetActive(false);
 		}
 		
-		int num = SkullInfo.Instance.GetSkullCount();
+		int skullCount = SkullInfo.Instance.GetSkullCount();
 		
         // At 40 skulls the panel shows a finished message instead of selecting a goal.
-        if (num == 40)
+        if (skullCount == 40)
 		{
 			description.Text = "All skulls earned";
 			
@@ -43,7 +43,7 @@ public class SkullPanel : MonoBehaviour
 			SkullButton(0);
 		}
 		
-		earned.Text = "Skulls Earned: " + num;
+		earned.Text = "Skulls Earned: " + skullCount;
 	}
 	
 	public void SkullButton1()
