@@ -97,28 +97,28 @@ public class TradePanel : MonoBehaviour
 
     public void RandomSupplySprites()
     {
-        List<int> list = new List<int>();
+        List<int> usedFrames = new List<int>();
         for (int i = 0; i < this.supplySprites.Length; i++)
         {
-            list.Add(-1);
+            usedFrames.Add(-1);
         }
         // Picks a distinct value 0-4 for each sprite. The list starts filled with -1 so no real
         // value counts as used. With more than five sprites the redraw loop could never end.
-        int num = UnityEngine.Random.Range(0, 5);
+        int supplyFrame = UnityEngine.Random.Range(0, 5);
         for (int j = 0; j < this.supplySprites.Length; j++)
         {
-            while (list.Contains(num))
+            while (usedFrames.Contains(supplyFrame))
             {
-                num = UnityEngine.Random.Range(0, 5);
+                supplyFrame = UnityEngine.Random.Range(0, 5);
             }
-            list[j] = num;
-            if (Stats.Halloween && num == 1)
+            usedFrames[j] = supplyFrame;
+            if (Stats.Halloween && supplyFrame == 1)
             {
                 this.supplySprites[j].PlayAnim("Halloween");
             }
             else
             {
-                this.supplySprites[j].PlayAnim(num);
+                this.supplySprites[j].PlayAnim(supplyFrame);
             }
         }
     }
@@ -130,16 +130,16 @@ public class TradePanel : MonoBehaviour
         // Uniform from StartingPerc to 1, split by cumulative bands at 0.3, 0.7 and 0.9. From 0
         // this gives 30% no one, 40% one, 20% two and 10% three. From 0.2 the range is 0.8 wide,
         // so 12.5% no one, 50% one, 25% two and 12.5% three.
-        float num = UnityEngine.Random.Range(this.StartingPerc(), 1f);
-        if (num <= this.nooneChance)
+        float roll = UnityEngine.Random.Range(this.StartingPerc(), 1f);
+        if (roll <= this.nooneChance)
         {
             this.tradeText.Text = "You encounter no one to trade with.";
         }
-        else if (num <= this.nooneChance + this.oneTradeChance)
+        else if (roll <= this.nooneChance + this.oneTradeChance)
         {
             this.trades.Push(new Trade());
         }
-        else if (num <= this.nooneChance + this.oneTradeChance + this.twoTradeChance)
+        else if (roll <= this.nooneChance + this.oneTradeChance + this.twoTradeChance)
         {
             this.trades.Push(new Trade());
             this.trades.Push(new Trade());
@@ -271,8 +271,8 @@ public class Trade
         this.yourAmount = Stats.GetResourceAmount(this.yourResource, 1f);
 
         // Draws 0-3, one per case, so text is always set.
-        int num = UnityEngine.Random.Range(0, 4);
-        switch (num)
+        int wording = UnityEngine.Random.Range(0, 4);
+        switch (wording)
         {
             case 0:
                 this.text = "A stranger is willing to trade " + this.theirAmount + " of their " + Stats.GetResourceString(this.theirResource, (float)this.theirAmount) + " for " + this.yourAmount + " of your " + Stats.GetResourceString(this.yourResource, (float)this.yourAmount) + ". Will you trade?";
