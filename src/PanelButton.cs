@@ -26,18 +26,18 @@ public class PanelButton : MonoBehaviour
 
 	private void Awake()
 	{
-		UIButton component = base.GetComponent<UIButton>();
-		if (component != null)
+		UIButton button = base.GetComponent<UIButton>();
+		if (button != null)
 		{
 			// Only fills in the button's target when the inspector left it unset, so a hand-wired
 			// handler is kept.
-			if (component.scriptWithMethodToInvoke == null)
+			if (button.scriptWithMethodToInvoke == null)
 			{
-				component.scriptWithMethodToInvoke = this;
+				button.scriptWithMethodToInvoke = this;
 			}
-			if (component.methodToInvoke == string.Empty)
+			if (button.methodToInvoke == string.Empty)
 			{
-				component.methodToInvoke = "InitTransition";
+				button.methodToInvoke = "InitTransition";
 			}
 		}
 	}

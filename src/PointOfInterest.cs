@@ -108,27 +108,27 @@ public class PointOfInterest : MonoBehaviour {
 		this.strItems.Clear();
 		this.scrollList.ClearList(true);
 		this.scrollList.AddItem(UnityEngine.Object.Instantiate(this.topGarland) as GameObject);
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.poiText) as GameObject;
-		string text = this.InsertStored(this.currentPOI.text);
-		gameObject.GetComponentInChildren<SpriteText>().Text = text;
-		this.scrollList.AddItem(gameObject.GetComponent<UIListItemContainer>());
+		GameObject listItem = UnityEngine.Object.Instantiate(this.poiText) as GameObject;
+		string itemText = this.InsertStored(this.currentPOI.text);
+		listItem.GetComponentInChildren<SpriteText>().Text = itemText;
+		this.scrollList.AddItem(listItem.GetComponent<UIListItemContainer>());
 		// Counts every choice, even those hidden by CheckRequired, so with a hidden choice the
 		// count never matches and no bottom garland is added.
 		this.scrollListSize = this.currentPOI.choice.Count + 2;
 		for(int i = 0; i < this.currentPOI.choice.Count; i++) {
 			if(this.CheckRequired(i)) {
-				gameObject = (UnityEngine.Object.Instantiate(this.poiChoice) as GameObject);
-				text = this.InsertStored(this.currentPOI.choice[i]);
-				gameObject.GetComponentInChildren<UIButton>().Text = text;
-				gameObject.GetComponentInChildren<UIButton>().scriptWithMethodToInvoke = this;
+				listItem = (UnityEngine.Object.Instantiate(this.poiChoice) as GameObject);
+				itemText = this.InsertStored(this.currentPOI.choice[i]);
+				listItem.GetComponentInChildren<UIButton>().Text = itemText;
+				listItem.GetComponentInChildren<UIButton>().scriptWithMethodToInvoke = this;
 				// The button calls a method by name, so only indices 0 to 5 have a ChoiceN
 				// handler.
-				gameObject.GetComponentInChildren<UIButton>().methodToInvoke = "Choice" + i;
+				listItem.GetComponentInChildren<UIButton>().methodToInvoke = "Choice" + i;
 				if(!this.CheckSpending(i)) {
-					gameObject.GetComponentInChildren<UIButton>().controlIsEnabled = false;
-					gameObject.GetComponentInChildren<SpriteText>().Color = new Color(0.5686275f, 0.5686275f, 0.5686275f);
+					listItem.GetComponentInChildren<UIButton>().controlIsEnabled = false;
+					listItem.GetComponentInChildren<SpriteText>().Color = new Color(0.5686275f, 0.5686275f, 0.5686275f);
 				}
-				gameObject.GetComponentInChildren<ResizeButton>().scrolllistToAddToAfterReszise = this.scrollList;
+				listItem.GetComponentInChildren<ResizeButton>().scrolllistToAddToAfterReszise = this.scrollList;
 			}
 		}
 	}
@@ -251,14 +251,14 @@ public class PointOfInterest : MonoBehaviour {
 	/// without "Requires" always show.
 	/// </summary>
 	public bool CheckRequired(int i) {
-		string text = this.currentPOI.choiceEvent[i];
+		string eventText = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
-		while(text.Contains("_")) {
-			int separator = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, separator));
-			text = text.Substring(separator + 1, text.Length - separator - 1);
+		while(eventText.Contains("_")) {
+			int separator = eventText.IndexOf("_");
+			this.strItems.Add(eventText.Substring(0, separator));
+			eventText = eventText.Substring(separator + 1, eventText.Length - separator - 1);
 		}
-		this.strItems.Add(text);
+		this.strItems.Add(eventText);
 		while(this.strItems.Count > 0) {
 			// Tokens before the keyword are dropped one by one; only the first "Requires" counts.
 			if(this.strItems[0] != "Requires") {
@@ -282,14 +282,14 @@ public class PointOfInterest : MonoBehaviour {
 	/// so Spend_Food_-5 needs 5 food.
 	/// </summary>
 	public bool CheckSpending(int i) {
-		string text = this.currentPOI.choiceEvent[i];
+		string eventText = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
-		while(text.Contains("_")) {
-			int separator = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, separator));
-			text = text.Substring(separator + 1, text.Length - separator - 1);
+		while(eventText.Contains("_")) {
+			int separator = eventText.IndexOf("_");
+			this.strItems.Add(eventText.Substring(0, separator));
+			eventText = eventText.Substring(separator + 1, eventText.Length - separator - 1);
 		}
-		this.strItems.Add(text);
+		this.strItems.Add(eventText);
 		while(this.strItems.Count > 0) {
 			if(this.strItems[0] != "Spend") {
 				this.strItems.RemoveRange(0, 1);
@@ -371,16 +371,16 @@ public class PointOfInterest : MonoBehaviour {
 	/// each branch removes the tokens it used.
 	/// </summary>
 	public void Choice(int i) {
-		string text = this.currentPOI.choiceEvent[i];
+		string eventText = this.currentPOI.choiceEvent[i];
 		this.strItems.Clear();
 		int separator;
-		while(text.Contains("_")) {
-			Debug.Log(text);
-			separator = text.IndexOf("_");
-			this.strItems.Add(text.Substring(0, separator));
-			text = text.Substring(separator + 1, text.Length - separator - 1);
+		while(eventText.Contains("_")) {
+			Debug.Log(eventText);
+			separator = eventText.IndexOf("_");
+			this.strItems.Add(eventText.Substring(0, separator));
+			eventText = eventText.Substring(separator + 1, eventText.Length - separator - 1);
 		}
-		this.strItems.Add(text);
+		this.strItems.Add(eventText);
 		while(this.strItems.Count > 0) {
 			foreach(var current in strItems) {
 				Debug.Log(current);

@@ -7,11 +7,11 @@ using UnityEngine;
 public class Restart : MonoBehaviour {
 	
 	private void Start() {
-		GameObject[] array = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
-		for(int i = 0; i < array.Length; i++) {
-			GameObject gameObject = array[i];
-			if(gameObject != base.gameObject) {
-				UnityEngine.Object.Destroy(gameObject);
+		GameObject[] sceneObjects = (GameObject[])UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject));
+		for(int i = 0; i < sceneObjects.Length; i++) {
+			GameObject sceneObject = sceneObjects[i];
+			if(sceneObject != base.gameObject) {
+				UnityEngine.Object.Destroy(sceneObject);
 			}
 		}
 		if(Application.loadedLevelName == "Restart") {
