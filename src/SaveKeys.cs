@@ -157,7 +157,7 @@ public class SaveKeys
 	/// </summary>
 	private static void MapKeys()
 	{
-		Dictionary<string, ReconcileBehaviour> dictionary = new Dictionary<string, ReconcileBehaviour>();
+		Dictionary<string, ReconcileBehaviour> behaviours = new Dictionary<string, ReconcileBehaviour>();
 		FieldInfo[] fields = typeof(SaveKeys).GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
 		for (int i = 0; i < fields.Length; i++)
 		{
@@ -170,41 +170,39 @@ public class SaveKeys
 			}
 			// The cast assumes every public constant in this class is a string; a non-string const
 			// would throw here.
-			string text = (string)fieldInfo.GetValue(null);
+			string key = (string)fieldInfo.GetValue(null);
 			// A key without ReconcileAction defaults to Never, meaning the cloud copy never
 			// overwrites it.
 			ReconcileBehaviour behaviour = ReconcileBehaviour.Never;
-			object[] customAttributes = fieldInfo.GetCustomAttributes(typeof(ReconcileActionAttribute), inherit: false);
-			if (customAttributes != null && customAttributes.Length > 0)
+			object[] reconcileAttributes = fieldInfo.GetCustomAttributes(typeof(ReconcileActionAttribute), inherit: false);
+			if (reconcileAttributes != null && reconcileAttributes.Length > 0)
 			{
 				// Only the first attribute is read; stacking two ReconcileActions on one key has
 				// no further effect.
-				behaviour = ((ReconcileActionAttribute)customAttributes[0]).Behaviour;
+				behaviour = ((ReconcileActionAttribute)reconcileAttributes[0]).Behaviour;
 			}
 			else
 			{
-				UnityEngine.Debug.LogWarning("Key " + text + " does not have a ReconcileActionAttribute applied, defaulting to 'Never'");
+				UnityEngine.Debug.LogWarning("Key " + key + " does not have a ReconcileActionAttribute applied, defaulting to 'Never'");
 			}
-			object[] customAttributes2 = fieldInfo.GetCustomAttributes(typeof(KeyVariantRangeAttribute), inherit: false);
-			List<string> list;
-			if (customAttributes2 != null && customAttributes2.Length > 0)
+			object[] variantAttributes = fieldInfo.GetCustomAttributes(typeof(KeyVariantRangeAttribute), inherit: false);
+			List<string> keys;
+			if (variantAttributes != null && variantAttributes.Length > 0)
 			{
-				KeyVariantRangeAttribute keyVariantRangeAttribute = (KeyVariantRangeAttribute)customAttributes2[0];
-				string[] array = keyVariantRangeAttribute.DecorateKey(text);
-				list = new List<string>(array);
+				keys = new List<string>(((KeyVariantRangeAttribute)variantAttributes[0]).DecorateKey(key));
 			}
 			else
 			{
-				list = new List<string>();
-				list.Add(text);
+				keys = new List<string>();
+				keys.Add(key);
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < keys.Count; j++)
 			{
 				// Dictionary.Add throws on a duplicate, so two constants with the same value, or
 				// overlapping decorated variants, abort the mapping.
-				dictionary.Add(list[j], behaviour);
+				behaviours.Add(keys[j], behaviour);
 			}
 		}
-		saveKeyCloudBehaviors = dictionary;
+		saveKeyCloudBehaviors = behaviours;
 	}
 }
