@@ -345,11 +345,7 @@ public class GameManager : MonoBehaviour
 		// this frame. The next frame restores the original position before shaking again.
 		if ( shake > 0f )
 		{
-			 foreach ( Camera camera in Camera.allCameras )
-            {
-                if ( camera != MainCamera ) continue;
-                camera.transform.localPosition = UnityEngine.Random.insideUnitSphere * shakeAmount;
-            }
+            MainCamera.transform.localPosition = UnityEngine.Random.insideUnitSphere * shakeAmount;
             // Shake counts down in seconds scaled by decreaseFactor. For example, a shake of 1
             // with a factor of 2 lasts about half a second.
             shake -= Time.deltaTime * decreaseFactor;
