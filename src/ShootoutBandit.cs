@@ -8,10 +8,10 @@ public class ShootoutBandit : CollidableObject
 							
 	float shootTiming = 0;
 	/// <summary>
-	/// Aim time shrinks with difficulty, clamped at four: difficulty 2 gives 4.5 s, difficulty 4 or
-	/// more gives 2.5 s.
+	/// Set in Awake. Aim time shrinks with difficulty, clamped at four: difficulty 2 gives 4.5 s,
+	/// difficulty 4 or more gives 2.5 s.
 	/// </summary>
-	public float aimTiming = 6.5f - Mathf.Min(4, Stats.Difficulty);
+	public float aimTiming;
 	float deathDelay = 0.5f;
 	
 	float lastShot = 0;
