@@ -103,15 +103,7 @@ public class OuyaGamepadHandler : MonoBehaviour, IGamepadInputDispatcher
 					currentDpadStates[ouyaKeyCode] = (inputEvent.getKeyAction() == OuyaSDK.InputAction.KeyDown) ? true : false;
 					break;
 				default:
-					// Nothing is sent while no one has subscribed to button events.
-					if(this.onGamepadButtonEvent != null)
-					{
-						this.onGamepadButtonEvent(
-							OuyaGamepadHandler.mapOuyaKeyCodeToGamepadButtonEnum(inputEvent.getKeyCode()),
-							OuyaGamepadHandler.mapOuyaKeyActionToGamepadButtonEventEnum(inputEvent.getKeyAction()),
-							OuyaGamepadHandler.GAMEPAD_TYPE_ID,
-							OuyaGamepadHandler.mapOuyaPlayerToGamepadIndex(inputEvent.getPlayer()));
-					}
+					this.ButtonEventHandlerImpl(inputEvent.getPlayer(), ouyaKeyCode, inputEvent.getKeyAction());
 					break;
 				}
 			}
