@@ -222,10 +222,10 @@ public class NamingSkipTutorial : MonoBehaviour
             // Lone Protagonist kills slots 1 to 4 after creation, leaving only the leader alive.
             if (EndlessModifiers.Instance.FindModifier("Lone Protagonist").bOn)
             {
-                if (Stats.players[1] != null) Stats.players[1].Kill();
-                if (Stats.players[2] != null) Stats.players[2].Kill();
-                if (Stats.players[3] != null) Stats.players[3].Kill();
-                if (Stats.players[4] != null) Stats.players[4].Kill();
+                for (int i = 1; i < Stats.players.Length; i++)
+                {
+                    if (Stats.players[i] != null) Stats.players[i].Kill();
+                }
             }
             // Endless runs start with no tutorial and zero distance, saved before leaving the
             // screen.
