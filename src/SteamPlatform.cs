@@ -435,8 +435,8 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 
 		// The coroutine yields one frame at a time. The CallResult lambda only runs from
 		// SteamAPI.RunCallbacks in Update, so this object must stay active while the call is
-		// pending.
-		while (!SteamUtils.IsAPICallCompleted(HandleLeaderboard, out ioFailure))
+		// pending. A completed call may not be dispatched yet, so the wait lasts until it is.
+		while (!SteamUtils.IsAPICallCompleted(HandleLeaderboard, out ioFailure) || callResultFindLeaderboard.IsActive())
 			yield return null;
 
 		Debug.Log("FindLeaderboard complete.");
@@ -487,7 +487,7 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 
 			bool bIOFailureSubmit = false;
 
-			while (!SteamUtils.IsAPICallCompleted(handle, out bIOFailureSubmit))
+			while (!SteamUtils.IsAPICallCompleted(handle, out bIOFailureSubmit) || callResultUploadScore.IsActive())
 				yield return null;
 
 			Debug.Log("UploadLeaderboardScore complete.");
@@ -542,7 +542,7 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 
 		bool ioFailure = false;
 
-		while (!SteamUtils.IsAPICallCompleted(HandleLeaderboard, out ioFailure))
+		while (!SteamUtils.IsAPICallCompleted(HandleLeaderboard, out ioFailure) || callResultFindLeaderboard.IsActive())
 			yield return null;
 
 		if (waitingOnLeaderboard)
@@ -694,13 +694,19 @@ public class SteamPlatform : MonoBehaviour, IPlatform
 			//Execute the callback.
 			callResultDownloadScore.Set(handle);
 
-			// Loop until the download call completes and every entry held back for a name lookup
-			// has been moved into platformList. If a requested persona change never arrives, this
-			// coroutine never finishes.
-			while (!SteamUtils.IsAPICallCompleted(handle, out ioFailure) || entryList.Count > 0)
+			// Loop until the download result has been dispatched and every entry held back for a
+			// name lookup has been moved into platformList. If a requested persona change never
+			// arrives, this coroutine never finishes.
+			while (!SteamUtils.IsAPICallCompleted(handle, out ioFailure) || callResultDownloadScore.IsActive() || entryList.Count > 0)
 				yield return null;
 
 			_personaStateChanged = null;
+
+			if (!waitingOnLeaderboard)
+			{
+				OnFailure("Error downloading leaderboard entries");
+				yield break;
+			}
 
 			// This is the total number of rows on the board, not the number downloaded. The caller
 			// receives it alongside the page of entries.

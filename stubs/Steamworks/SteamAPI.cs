@@ -82,19 +82,24 @@ namespace Steamworks
 		internal static SteamAPICall_t Call<T>(T result, bool ioFailure)
 		{
 			ulong handle = ++lastCall;
+			// Steam reports the call completed as soon as its result is in; the call result is
+			// dispatched on the RunCallbacks after that.
 			pending.Add(() =>
 			{
 				completed[handle] = ioFailure;
-				object target;
-				if (callResults.TryGetValue(handle, out target))
+				pending.Add(() =>
 				{
-					callResults.Remove(handle);
-					CallResult<T> callResult = target as CallResult<T>;
-					if (callResult != null)
+					object target;
+					if (callResults.TryGetValue(handle, out target))
 					{
-						callResult.Dispatch(result, ioFailure);
+						callResults.Remove(handle);
+						CallResult<T> callResult = target as CallResult<T>;
+						if (callResult != null)
+						{
+							callResult.Dispatch(result, ioFailure);
+						}
 					}
-				}
+				});
 			});
 			return new SteamAPICall_t(handle);
 		}
@@ -163,13 +168,23 @@ namespace Steamworks
 			return new CallResult<T>(func);
 		}
 
+		bool active;
+
 		public void Set(SteamAPICall_t hAPICall)
 		{
+			active = true;
 			SteamAPI.Watch(hAPICall.m_SteamAPICall, this);
+		}
+
+		// True from Set until the result has been dispatched.
+		public bool IsActive()
+		{
+			return active;
 		}
 
 		internal void Dispatch(T param, bool ioFailure)
 		{
+			active = false;
 			func(param, ioFailure);
 		}
 	}
