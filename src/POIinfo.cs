@@ -1413,7 +1413,7 @@ public class POIinfo : MonoBehaviour
 		t.choice.Add("Go north");							t.choiceEvent.Add("GoTo_24d");
 		t.choice.Add("Go east");							t.choiceEvent.Add("GoTo_24k");
 		t.choice.Add("Go south");							t.choiceEvent.Add("GoTo_24g");
-		t.choice.Add("Go west");							t.choiceEvent.Add("GoTo_24w");
+		t.choice.Add("Go west");							t.choiceEvent.Add("GoTo_24c");
 		t.choice.Add("Give up");							t.choiceEvent.Add("GoTo_24m");
 		POIList.Add(t);
 

@@ -49,6 +49,20 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GoingWestFromTheMazesRoomHLeadsToAnotherRoomOfTheMaze()
+		{
+			StartRun();
+			GameManager.convGoTo = "24h";
+			PointOfInterest poi = PointOfInterestAt();
+
+			Choice(poi, "Go west").Click();
+			Engine.Step();
+
+			Assert.Contains("passages, all alike", PageText(poi));
+			Assert.Empty(Engine.Exceptions);
+		}
+
+		[Fact]
 		public void TheOwnGraveGivesItsCarPartOnceAndTheSecondClickRaisesTheFight()
 		{
 			StartRun();
